@@ -1,0 +1,138 @@
+using UnityEngine;
+
+/// <summary>
+/// Walking version of the coin carrier that plays its animation as it drops the coin.
+/// </summary>
+public class CoinMonk : MonoBehaviour 
+{
+	public GameObject coinInGamePrefabGold;
+	public GameObject coinInGamePrefabSilver;
+	public GameObject coinInGamePrefabBronze;
+
+	public GameObject attachedCoinGold;
+	public GameObject attachedCoinSilver;
+	public GameObject attachedCoinBronze;
+
+	public static float completionTime = 7f;
+
+	private Animation animation;
+
+	private GameObject currCoinInGame;
+	private GameObject currAttachedCoin;
+
+	private float startTime;
+	private float journeyLength;
+	private float speed = 5f;
+
+	private Vector3 startPoint;
+	private Vector3 endPoint;
+
+	private bool coinDispatched;
+	private float lastShaolinPosY;
+
+	private float yPostOffset = 4.5f;
+
+	private Shaolin shaolin;
+
+	void Start()
+	{ 
+		// Shares the name "coinBird" with the flying carrier, so lookups by name cannot tell them
+		// apart.
+		name = "coinBird";
+
+		shaolin = GameObject.Find("shaolin").GetComponent<Shaolin>();
+
+		startPoint = transform.position;
+		endPoint = new Vector3(-transform.position.x, transform.position.y + yPostOffset, transform.position.z);
+
+		animation = gameObject.GetComponent<Animation>();
+
+		// Random.Range with ints leaves out the top, so one of three coin types is chosen evenly.
+		int randObject = Random.Range(0, 3);
+
+		if (randObject == 0)
+		{
+			currCoinInGame = coinInGamePrefabBronze;
+			currAttachedCoin = attachedCoinBronze;
+		}
+		else if (randObject == 1)
+		{
+			currCoinInGame = coinInGamePrefabSilver;
+			currAttachedCoin = attachedCoinSilver;
+		}
+		else if (randObject == 2)
+		{
+			currCoinInGame = coinInGamePrefabGold;
+			currAttachedCoin = attachedCoinGold;
+		}
+
+		// All carried coins are hidden, then only the chosen one is shown.
+		attachedCoinBronze.SetActive(false);
+		attachedCoinSilver.SetActive(false);
+		attachedCoinGold.SetActive(false);
+
+		currAttachedCoin.SetActive(true);
+
+		go();
+	}
+
+	public void increaseSpeed(float force)
+	{
+		speed += force;
+	}
+
+	private void go()
+	{
+		startTime = Time.time;
+		journeyLength = Vector3.Distance(transform.position, endPoint);
+	}
+
+	void LateUpdate() 
+	{
+		if (!shaolin.isDefeted())
+		{
+			// Stays 4.5 above the character, holding the last height after defeat.
+			transform.position = new Vector3(transform.position.x, shaolin.gameObject.transform.position.y + yPostOffset, transform.position.z);
+			lastShaolinPosY = shaolin.gameObject.transform.position.y;
+		}
+		else 
+		{
+			transform.position = new Vector3(transform.position.x, lastShaolinPosY + yPostOffset, transform.position.z);
+		}
+	}
+
+	// Update is called once per frame
+	void Update () 
+	{
+		if (transform.position.x != endPoint.x) 
+		{
+			float distCovered = (Time.time - startTime) * speed;
+			float fracJourney = distCovered / journeyLength;
+			transform.position = Vector3.Lerp(startPoint, endPoint, fracJourney);
+
+			// Wider drop window than the bird, from 0.3 behind to 5.5 ahead.
+			if (transform.position.x < shaolin.transform.position.x + 5.5f)
+			{
+				if (transform.position.x > shaolin.transform.position.x - 0.3f && !coinDispatched && !shaolin.isDefeted())
+				{
+					animation.Play();
+					// Coin starts 0.7 above the carry height instead of below it.
+					GameObject coin = Instantiate(currCoinInGame, new Vector3(gameObject.transform.position.x + 0.3f, gameObject.transform.position.y + yPostOffset + 0.7f, 0), Quaternion.Euler (new Vector3(0f, 0f, 0f))) as GameObject;
+
+
+					coin.GetComponent<CoinInGame>().fly();
+					
+					currAttachedCoin.SetActive(false);
+					Destroy(currAttachedCoin);
+
+					coinDispatched = true;
+				}
+			}
+		}
+		else 
+		{
+			gameObject.SetActive(false);
+			Destroy(gameObject);
+		}
+	}
+}

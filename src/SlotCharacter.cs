@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a reel object with its character id.
+/// </summary>
+public class SlotCharacter : MonoBehaviour
+{
+    public int id;
+
+    public SlotCharacter()
+    {
+    }
+}
