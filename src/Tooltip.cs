@@ -38,7 +38,7 @@ public class Tooltip : MonoBehaviour
 		textDict.Add("bird2", GameObject.Find(basePath + "textYellowBird"));
 		textDict.Add("santa", GameObject.Find(basePath + "textSanta"));
 		textDict.Add("textSnowman", GameObject.Find(basePath + "textSnowman"));
-		textDict.Add("iceShard ", GameObject.Find(basePath + "textIceShard "));
+		textDict.Add("iceShard", GameObject.Find(basePath + "textIceShard "));
 		textDict.Add("ufoTractor", GameObject.Find(basePath + "textUFOTractorBeam"));
 		textDict.Add("ufoBeam", GameObject.Find(basePath + "textUFOLaser"));
 		textDict.Add("asteroid", GameObject.Find(basePath + "textMeteor"));
