@@ -146,7 +146,7 @@ public static class Scenes {
 		pauseCam.AddComponent<Camera>().enabled = false;
 		GameObject swipe = make("CharacterSwipeCamera", null, 0, 0, -10);
 		swipe.AddComponent<Camera>();
-		swipe.AddComponent<Rigidbody2D>().drag = 3;
+		swipe.AddComponent<Rigidbody2D>().drag = 10;
 		SwipeCamera swipeCamera = swipe.AddComponent<SwipeCamera>();
 
 		// The monk, before GameCore: his Start finds the tooltip before the HUD is hidden.

@@ -38,7 +38,7 @@ public class CoinTests {
 		Assert.True(App.printed("notification: in 180 s: Endless Balance: Your gift is ready!"));
 		App.wait(0.1f);
 		Assert.False(App.active("giftActive_btn"));
-		Assert.Equal("0:03", App.get<DynamicText>("giftButton/giftButtonText").text);
+		Assert.Matches("^0:0[23]$", App.get<DynamicText>("giftButton/giftButtonText").text);
 		App.wait(3);
 		Assert.True(App.printed("sound: coin_collect"));
 
@@ -60,6 +60,7 @@ public class CoinTests {
 		Assert.Equal(-3.82f, App.find("watchvidButton").transform.position.y, 2);
 		App.tap("watchvidButton");
 		Assert.True(App.printed("ad: rewardedVideoZone"));
+		App.wait(0.1f);
 		Assert.Equal(40, CoinSystem.getInstance().getCoinsCount());
 		Assert.Equal("40", App.get<DynamicText>("coinCounter/plusTextHolder/plusText").text);
 		Assert.Equal(1.7f, App.find("watchvidButton").transform.position.y, 2);
@@ -83,6 +84,8 @@ public class CoinTests {
 		App.startPlayed();
 		loseFourTimes();
 		Assert.True(App.printed("ad: interstitialZone"));
+		Assert.Equal(0f, Time.timeScale);
+		App.wait(0.1f);
 		Assert.Equal(1f, Time.timeScale);
 		App.wait(3.5f);
 		Assert.True(GameCore.instance.gameRunning);

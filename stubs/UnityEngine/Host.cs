@@ -17,7 +17,7 @@ namespace UnityEngine {
 		static List<KeyValuePair<Object, double>> pendingDestroy = new List<KeyValuePair<Object, double>>();
 		static HashSet<long> touchingPairs = new HashSet<long>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static List<Action> laterActions = new List<Action>();
+		static List<KeyValuePair<long, Action>> laterActions = new List<KeyValuePair<long, Action>>();
 		static Dictionary<int, Vector2> fingers = new Dictionary<int, Vector2>();
 		static Dictionary<int, Vector2> fingersDown = new Dictionary<int, Vector2>();
 		static string sceneToLoad;
@@ -103,7 +103,7 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Runs an action on the next frame (services that answer later).</summary>
-		internal static void later(Action action) { laterActions.Add(action); }
+		internal static void later(Action action) { laterActions.Add(new KeyValuePair<long, Action>(frameCount, action)); }
 
 		/// <summary>Runs one frame of 1/30 s.</summary>
 		public static void Step() {
@@ -119,9 +119,9 @@ namespace UnityEngine {
 				if (mb.started && runnable(mb)) call(mb, "Update");
 			}
 			runCoroutines();
-			Action[] actions = laterActions.ToArray();
-			laterActions.Clear();
-			foreach (Action a in actions) guard(a, "later");
+			List<KeyValuePair<long, Action>> due = laterActions.FindAll(a => a.Key < frameCount);
+			laterActions.RemoveAll(a => a.Key < frameCount);
+			foreach (KeyValuePair<long, Action> a in due) guard(a.Value, "later");
 			if (tweens != null) guard(tweens, "tweens");
 			foreach (MonoBehaviour mb in activeScripts()) {
 				if (mb.started && runnable(mb)) call(mb, "LateUpdate");
