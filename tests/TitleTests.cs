@@ -1,0 +1,46 @@
+using UnityEngine;
+using Xunit;
+
+public class TitleTests {
+	[Fact]
+	public void soundOffMutesEverythingAndHoldsAcrossAReload() {
+		App.startPlayed();
+		App.tap("soundOn_btn");
+		Assert.True(App.active("soundOff_btn"));
+		Assert.False(App.active("soundOn_btn"));
+		App.clearLines();
+		App.tap("play_btn");
+		App.wait(3.5f);
+		Assert.False(App.printed("sound: go"));
+		App.tap("pause_btn");
+		App.tap("home_btn");
+		App.wait(0.2f);
+		Assert.True(App.active("soundOff_btn"));
+		Assert.True(MasterAudio.isMuted);
+		Assert.False(App.printed("ad: offer wall connected"), "the reload does not connect again");
+		App.tap("soundOff_btn");
+		Assert.True(App.active("soundOn_btn"));
+		Assert.True(App.printed("sound: game1"));
+	}
+
+	[Fact]
+	public void theTitleSwaysTheMonkAndOpensLinksSharesAndTheLeaderboard() {
+		App.startPlayed();
+		Assert.NotEqual(0f, App.tilt);
+		App.tap("rate_btn");
+		Assert.True(App.printed("url: " + GlobalData.STORE_DEEPLINK_PLAY));
+		App.tap("promo_btn/banner_bots");
+		Assert.True(App.printed("url: " + GlobalData.PROMO_LINK_PLAY));
+		App.tap("share_btn");
+		Assert.True(App.printed("share: " + GlobalData.APP_SHARE_TEXT.Replace("\n", "\\n") + GlobalData.APP_LINK_PLAYSTORE + " [with picture]"));
+		App.tap("leaderboard_button");
+		Assert.True(App.printed("leaderboard: showing " + LeaderboardManager.HICHSCOREBOARD_ID + ", best 0"));
+		GooglePlayConnection.state = GPConnectionState.STATE_DISCONNECTED;
+		App.clearLines();
+		App.tap("leaderboard_button");
+		Assert.True(App.printed("leaderboard: signed in"));
+		Assert.False(App.printed("leaderboard: showing " + LeaderboardManager.HICHSCOREBOARD_ID + ", best 0"));
+		App.tap("play_btn");
+		Assert.Equal(0f, App.tilt);
+	}
+}
