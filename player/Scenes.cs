@@ -21,38 +21,38 @@ public static class Scenes {
 
 	// ---- helpers ----
 
-	static GameObject make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
+	public static GameObject make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
 		GameObject go = new GameObject(name);
 		if (parent != null) Host.SetParent(go, parent);
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
 	}
 
-	static GameObject sprite(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
+	public static GameObject sprite(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
 		GameObject go = make(name, parent, x, y, z);
 		go.AddComponent<SpriteRenderer>();
 		return go;
 	}
 
-	static BoxCollider2D box(GameObject go, float w, float h, bool trigger = false) {
+	public static BoxCollider2D box(GameObject go, float w, float h, bool trigger = false) {
 		BoxCollider2D c = go.AddComponent<BoxCollider2D>();
 		c.size = new Vector2(w, h);
 		c.isTrigger = trigger;
 		return c;
 	}
 
-	static GameObject button(string name, GameObject parent, float x, float y, float w = 1.5f, float h = 1f) {
+	public static GameObject button(string name, GameObject parent, float x, float y, float w = 1.5f, float h = 1f) {
 		GameObject go = sprite(name, parent, x, y);
 		box(go, w, h);
 		go.AddComponent<CallbackButton>();
 		return go;
 	}
 
-	static DynamicText text(string name, GameObject parent, float x = 0, float y = 0) {
+	public static DynamicText text(string name, GameObject parent, float x = 0, float y = 0) {
 		return make(name, parent, x, y).AddComponent<DynamicText>();
 	}
 
-	static GameObject animated(string name, GameObject parent) {
+	public static GameObject animated(string name, GameObject parent) {
 		GameObject go = sprite(name, parent);
 		go.AddComponent<Animator>();
 		return go;
@@ -156,13 +156,7 @@ public static class Scenes {
 		box(monkGfx, 0.6f, 1.2f);
 		monkGfx.AddComponent<RandomBalance>();
 		shaolin.shaolinGfx = monkGfx;
-		GameObject monkAnimation = make("monkAnimation", monkGfx);
-		ShaolinAnimation anim = monkAnimation.AddComponent<ShaolinAnimation>();
-		for (int c = 1; c <= 32; c++) {
-			foreach (string state in new[] { "std", "right", "left" }) {
-				typeof(ShaolinAnimation).GetField("character" + c + "_" + state).SetValue(anim, sprite("character" + c + "_" + state, monkAnimation));
-			}
-		}
+		ShaolinAnimation anim = monkAnimation(monkGfx);
 		GameObject jumpHolder = make("specialJumpHolder", monkGfx);
 		ShaolinSpecialJump special = jumpHolder.AddComponent<ShaolinSpecialJump>();
 		foreach (int c in new[] { 8, 10, 11, 12, 16, 19, 22, 29 }) {
@@ -225,7 +219,7 @@ public static class Scenes {
 
 		// Title screen, game over, shop and slot machine.
 		StartScreen startScreen = buildTitle(stage);
-		GameOverScreen gameOver = buildGameOver(stage, gameUI);
+		GameOverScreen gameOver = buildGameOver(stage, gameUI, GameObject.Find("GameUI/pause_btn/coinCounter").GetComponent<CoinCounter>(), GameObject.Find("GameUI/tooltip_bgr").GetComponent<Tooltip>());
 		buildShop(stage, startScreen, swipeCamera);
 		SlotMachine slot = buildSlotMachine(stage, gameOver, startScreen, anim);
 		gameOver.slotMachine = slot;
@@ -263,6 +257,18 @@ public static class Scenes {
 
 		make("Gesture").AddComponent<DragDetector>();
 		m = null;
+	}
+
+	/// <summary>The monk's sprites: for each of the 32 characters upright, leaning right and left.</summary>
+	public static ShaolinAnimation monkAnimation(GameObject monkGfx) {
+		GameObject go = make("monkAnimation", monkGfx);
+		ShaolinAnimation anim = go.AddComponent<ShaolinAnimation>();
+		for (int c = 1; c <= 32; c++) {
+			foreach (string state in new[] { "std", "right", "left" }) {
+				typeof(ShaolinAnimation).GetField("character" + c + "_" + state).SetValue(anim, sprite("character" + c + "_" + state, go));
+			}
+		}
+		return anim;
 	}
 
 	static GameObject parallaxCamera(string name, GameObject parent, float delay) {
@@ -387,7 +393,7 @@ public static class Scenes {
 		return go;
 	}
 
-	static GameOverScreen buildGameOver(GameObject stage, GameUI gameUI) {
+	public static GameOverScreen buildGameOver(GameObject stage, GameUI gameUI, CoinCounter coinCounter, Tooltip tooltip) {
 		GameObject go = make("gameOverScreen", stage, 0, 0, 6);
 		GameOverScreen g = go.AddComponent<GameOverScreen>();
 		sprite("ribbon", go, 0, 2.6f);
@@ -404,9 +410,9 @@ public static class Scenes {
 		GameObject coin = sprite("flyingCoin");
 		coin.AddComponent<FlyingCoin>();
 		g.coinPrefab = prefab(coin);
-		g.coinCounter = GameObject.Find("GameUI/pause_btn/coinCounter").GetComponent<CoinCounter>();
+		g.coinCounter = coinCounter;
 		g.gameUI = gameUI;
-		g.tooltip = GameObject.Find("GameUI/tooltip_bgr").GetComponent<Tooltip>();
+		g.tooltip = tooltip;
 		return g;
 	}
 
@@ -495,7 +501,7 @@ public static class Scenes {
 
 	// ---- obstacles ----
 
-	static GameObject winds<T>(GameObject go) where T : MonoBehaviour {
+	public static GameObject winds<T>(GameObject go) where T : MonoBehaviour {
 		T script = go.AddComponent<T>();
 		for (int i = 1; i <= 4; i++) {
 			System.Reflection.FieldInfo f = typeof(T).GetField("windAnim" + i + "GO");

@@ -19,16 +19,27 @@ public static class App {
 
 	/// <summary>A new app start on a new save, or on the save of the last start when keepSave.</summary>
 	public static void start(bool keepSave = false, Action<string> prepareSave = null) {
-		if (!keepSave || prefs == null) prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
-		foreach (Assembly a in new[] { typeof(GameCore).Assembly, typeof(iTween).Assembly }) resetStatics(a);
-		Host.Reset(prefs);
-		Host.echo = false;
+		reset(keepSave);
 		if (prepareSave != null) prepareSave(prefs);
 		Scenes.register();
 		Host.LoadScene("Boot");
 		UnityEngine.Random.seed = 7;
 		wait(1);
 		Assert.True(Host.errors.Count == 0, string.Join("\n", Host.errors));
+	}
+
+	/// <summary>A new app start that builds only the given scene.</summary>
+	public static void startScene(Action build) {
+		reset(false);
+		Host.RegisterScene("Test", build);
+		Host.LoadScene("Test");
+	}
+
+	static void reset(bool keepSave) {
+		if (!keepSave || prefs == null) prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
+		foreach (Assembly a in new[] { typeof(GameCore).Assembly, typeof(iTween).Assembly }) resetStatics(a);
+		Host.Reset(prefs);
+		Host.echo = false;
 	}
 
 	/// <summary>A save where the tutorial is done.</summary>

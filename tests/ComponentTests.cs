@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Scripts that no other script looks up, each in a scene of only what it looks up.</summary>
+public class ComponentTests {
+	static GameObject camera(string name, float x = 0, float y = 0) {
+		GameObject go = Scenes.make(name, null, x, y, -10);
+		go.tag = "MainCamera";
+		go.AddComponent<Camera>();
+		return go;
+	}
+
+	[Fact]
+	public void gameOverScreenTesterOpensTheScreenInHighScoreMode() {
+		App.startScene(() => {
+			camera("camera");
+			Tooltip tip = Scenes.sprite("tooltip_bgr").AddComponent<Tooltip>();
+			GameOverScreen screen = Scenes.buildGameOver(null, null, null, tip);
+			Scenes.make("tester").AddComponent<GameOverScreenTester>().gos = screen;
+		});
+		App.wait(0.1f);
+		Assert.True(App.active("label_new_highscore"));
+		Assert.Equal(0f, App.get<SpriteRenderer>("ribbon").color.a);
+		Assert.False(App.get<BoxCollider2D>("stageContinue_btn").enabled);
+		App.wait(1.5f);
+		Assert.Equal(1f, App.get<SpriteRenderer>("ribbon").color.a);
+		Assert.True(App.get<BoxCollider2D>("stageContinue_btn").enabled);
+		Assert.False(App.active("winButton"));
+		App.wait(0.5f);
+		Assert.True(App.active("winButton"));
+		Assert.True(App.active("giftActive_btn"));
+		Assert.Empty(Host.errors);
+	}
+
+	static readonly string[] finishParts = { "finish_cliff", "finish_dojo_part1", "finish_dojo_part2", "finish_volcano_part1", "finish_volcano_part2", "finish_sumo_part1", "finish_sumo_part2", "finish_sumo_part3", "finish_pond_part1", "finish_pond_part2", "finish_mountain_part1", "finish_mountain_part2", "finish_train_part1", "finish_train_part2", "finish_liberty", "finish_bgr" };
+
+	static float alpha(string name) { return App.get<SpriteRenderer>(name).color.a; }
+
+	[Fact]
+	public void finalScreenShowsAStageFadingInAndPausesResumesAndHides() {
+		FinalScreen screen = null;
+		App.startScene(() => {
+			screen = Scenes.make("finalScreen").AddComponent<FinalScreen>();
+			foreach (string part in finishParts) Scenes.sprite(part, screen.gameObject);
+		});
+		screen.init();
+		foreach (string part in finishParts) Assert.Equal(0f, alpha(part));
+		screen.show(4);
+		App.wait(0.25f);
+		float mid = alpha("finish_sumo_part3");
+		Assert.InRange(mid, 0.3f, 0.7f);
+		Assert.Equal(mid, alpha("finish_bgr"), 3);
+		screen.pause();
+		App.wait(0.5f);
+		Assert.Equal(mid, alpha("finish_sumo_part3"));
+		screen.resume();
+		App.wait(0.5f);
+		Assert.Equal(1f, alpha("finish_sumo_part1"));
+		Assert.Equal(0f, alpha("finish_dojo_part1"));
+		screen.hide();
+		foreach (string part in finishParts) Assert.Equal(0f, alpha(part));
+	}
+
+	[Fact]
+	public void dragCameraFollowsTheFingerWithinTheMapAndTweensToAPoint() {
+		DragCamera drag = null;
+		App.startScene(() => {
+			GameObject cam = camera("camera");
+			cam.AddComponent<Rigidbody2D>();
+			drag = cam.AddComponent<DragCamera>();
+			Scenes.sprite("map_bg").transform.localScale = new Vector3(40, 10, 1);
+		});
+		App.wait(0.1f);
+		Assert.Equal(-20 + 20f / 3, drag.minX, 3);
+		Assert.Equal(20 - 20f / 3, drag.maxX, 3);
+		Host.SetTouches(new Vector2(512, 300));
+		Host.Step();
+		Host.SetTouches(new Vector2(320, 300));
+		Host.Step();
+		Assert.Equal(2.5f, drag.transform.position.x, 3);
+		Host.SetTouches(new Vector2(-3000, 300));
+		Host.Step();
+		Assert.Equal(drag.maxX, drag.transform.position.x, 3);
+		Assert.Equal(1f, drag.getPrecPosition(), 3);
+		Host.SetTouches();
+		App.wait(0.1f);
+		drag.moveTo(-5, 1);
+		App.wait(1.1f);
+		Assert.Equal(-5f, drag.transform.position.x, 3);
+		Assert.Equal(0.5f - 5 / (2 * drag.maxX), drag.getPrecPosition(), 2);
+	}
+
+	[Fact]
+	public void smoothCameraEasesUntilTheTargetIsCentred() {
+		GameObject cam = null;
+		App.startScene(() => {
+			cam = camera("camera");
+			cam.AddComponent<SmoothCamera2D>().target = Scenes.make("target", null, 3, 2).transform;
+		});
+		App.wait(0.1f);
+		Assert.InRange(cam.transform.position.x, 0.1f, 2.9f);
+		App.wait(2);
+		Assert.Equal(3f, cam.transform.position.x, 2);
+		Assert.Equal(2f, cam.transform.position.y, 2);
+	}
+
+	[Fact]
+	public void heartPulsesBetweenOneAndOnePointTwoUntilStopped() {
+		HeartPulse heart = null;
+		App.startScene(() => heart = Scenes.sprite("heart").AddComponent<HeartPulse>());
+		heart.startPulse();
+		float max = 0;
+		for (int i = 0; i < 60; i++) { Host.Step(); max = Mathf.Max(max, heart.transform.localScale.x); }
+		Assert.Equal(1.2f, max, 2);
+		Assert.Equal(1f, heart.transform.localScale.x, 2);
+		Assert.Equal(FilterMode.Bilinear, heart.GetComponent<SpriteRenderer>().sprite.texture.filterMode);
+		App.wait(0.5f);
+		heart.stopPulse();
+		App.wait(1.5f);
+		Assert.Equal(1f, heart.transform.localScale.x, 3);
+		Assert.Equal(FilterMode.Point, heart.GetComponent<SpriteRenderer>().sprite.texture.filterMode);
+	}
+
+	[Fact]
+	public void textOutlineMakesFourBlackCopiesThatFollowTheText() {
+		GUIText main = null;
+		App.startScene(() => {
+			GameObject go = Scenes.make("label");
+			main = go.AddComponent<GUIText>();
+			main.fontSize = 20;
+			go.AddComponent<TextOutline>();
+		});
+		App.wait(0.1f);
+		GUIText[] copies = main.gameObject.GetComponentsInChildren<GUIText>();
+		Assert.Equal(5, copies.Length);
+		HashSet<string> offsets = new HashSet<string>();
+		for (int i = 1; i < 5; i++) {
+			Assert.Equal(Color.black.r, copies[i].color.r);
+			offsets.Add(copies[i].pixelOffset.ToString());
+		}
+		Assert.Equal(new HashSet<string> { "(4.00, 4.00)", "(-4.00, 4.00)", "(4.00, -4.00)", "(-4.00, -4.00)" }, offsets);
+		main.text = "99";
+		main.fontSize = 30;
+		main.GetComponent<TextOutline>().updateTextOutline();
+		Assert.Equal("99", copies[3].text);
+		Assert.Equal(30, copies[3].fontSize);
+	}
+
+	[Fact]
+	public void sortingScriptsSetTheOrderAndTheParticleLayer() {
+		GameObject mesh = null, particles = null;
+		App.startScene(() => {
+			mesh = Scenes.make("mesh");
+			mesh.AddComponent<MeshRenderer>();
+			mesh.AddComponent<MeshSorting>().sortingOrder = 7;
+			particles = Scenes.make("particles");
+			particles.AddComponent<ParticleSystem>();
+			particles.AddComponent<ParticleSortingLayer>();
+		});
+		App.wait(0.1f);
+		Assert.Equal(7, mesh.GetComponent<MeshRenderer>().sortingOrder);
+		Assert.Equal("Particles", particles.GetComponent<ParticleSystem>().renderer.sortingLayerName);
+		Assert.Equal(100, particles.GetComponent<ParticleSystem>().renderer.sortingOrder);
+	}
+
+	[Fact]
+	public void aStarFadesUpAndDownOverThreeSecondsEachWay() {
+		SpriteRenderer star = null;
+		App.startScene(() => { star = Scenes.sprite("star").GetComponent<SpriteRenderer>(); star.gameObject.AddComponent<Star>(); });
+		float min = 1, max = 0, last = -1, biggestStep = 0;
+		for (int i = 0; i < 7 * 30; i++) {
+			Host.Step();
+			float a = star.color.a;
+			min = Mathf.Min(min, a);
+			max = Mathf.Max(max, a);
+			if (last >= 0 && Mathf.Abs(a - last) < 0.5f) biggestStep = Mathf.Max(biggestStep, Mathf.Abs(a - last));
+			last = a;
+		}
+		Assert.InRange(min, 0, 0.02f);
+		Assert.InRange(max, 0.98f, 1);
+		Assert.InRange(biggestStep, 0.005f, 0.0125f);
+	}
+
+	[Fact]
+	public void aBackgroundItemIsPlacedAtItsHeightOverTheCameraDelay() {
+		GameObject item = null;
+		App.startScene(() => {
+			GameObject cam = Scenes.make("parallaxCamera");
+			cam.AddComponent<ParallaxCam>().delay = 2.5f;
+			item = Scenes.make("item", null, 1, 10);
+			item.AddComponent<BackgroundItem>().parallaxCamera = cam;
+		});
+		Assert.Equal(4f, item.transform.position.y, 4);
+		Assert.Equal(1f, item.transform.position.x);
+	}
+}
