@@ -194,4 +194,76 @@ public class ComponentTests {
 		Assert.Equal(4f, item.transform.position.y, 4);
 		Assert.Equal(1f, item.transform.position.x);
 	}
+
+	static ShopPanel shopPanel(string name, int id, string itemID, string price, GameObject manager, float x) {
+		GameObject go = Scenes.make(name, null, x, 0);
+		foreach (string part in new[] { "panel_bgr", "panel_bgr_unlocked", "panel_frame_selected", "panel_bar_bgr", "btn_selected", "label_price_$0.99", "label_price_$2.99", "label_price_$9.99" }) Scenes.sprite(part, go);
+		Scenes.text("headline", go);
+		Scenes.text("label_balance_for", go);
+		Scenes.sprite("panel_bar_full", go).AddComponent<EasySprite_Clip>();
+		Scenes.button("btn_select", go, 0, -1);
+		Scenes.button("btn_buy", go, 0, -1);
+		Scenes.button("btn_buy_single_char", go, 0, -1);
+		Scenes.forSaleBox(go);
+		ShopPanel panel = go.AddComponent<ShopPanel>();
+		panel.id = id;
+		panel.itemID = itemID;
+		panel.price = price;
+		panel.headline = GlobalData.characterNames[id];
+		panel.manager = manager;
+		return panel;
+	}
+
+	[Fact]
+	public void shopPanelsShowTheirStateSelectAndBuy() {
+		ShopPanel owned = null, timed = null, priced = null;
+		App.startScene(() => {
+			GameObject cam = camera("CharacterSwipeCamera");
+			Scenes.make("PaymentManager").AddComponent<PaymentManager>();
+			GameObject monk = Scenes.make("shaolin");
+			Scenes.monkAnimation(Scenes.make("monkGfx", monk));
+			GameObject manager = Scenes.make("manager");
+			manager.AddComponent<ShopPanelManager>().swipeCamera = cam.AddComponent<SwipeCamera>();
+			manager.SetActive(false);
+			owned = shopPanel("panelA", 7, "character7", "099", manager, 0);
+			timed = shopPanel("panelB", 2, "character2", "", manager, 3);
+			priced = shopPanel("panelC", 9, "character9", "099", manager, 6);
+			PlayerPrefs.SetInt("character7", 1);
+			PlayerPrefs.SetInt(SaveGameManager.HIGHSCORE, 12);
+		});
+		foreach (ShopPanel p in new[] { owned, timed, priced }) p.init();
+		App.wait(0.1f);
+		Assert.True(App.active("panelA_7/panel_bgr_unlocked"));
+		Assert.True(App.active("btn_selectpanelA_77"));
+		Assert.Equal("BALANCE FOR 30 SECONDS", App.get<DynamicText>("panelB_2/label_balance_for").text);
+		Assert.Equal(0.6f, App.get<EasySprite_Clip>("panelB_2/panel_bar_full")._ClipRight, 3);
+		Assert.True(App.active("btn_buy_single_charpanelB_22"));
+		Assert.True(App.active("panelC_9/label_price_$0.99"));
+		Assert.False(App.active("panelC_9/panel_bgr_unlocked"));
+		App.tap("btn_selectpanelA_77");
+		Assert.Equal(7, App.save(SaveGameManager.SELECTED_CHARACTER));
+		Assert.True(App.active("monkAnimation/character8_std"));
+		App.tap("btn_buypanelC_99");
+		Assert.True(App.printed("store: purchase " + PaymentManager.SHAOYU + ": refused, not paid"));
+	}
+
+	[Fact]
+	public void aJetFliesInPushesTheMonkWhileItHoversAndLeaves() {
+		App.startPlayed();
+		App.tap("play_btn");
+		App.wait(3.5f);
+		GameCore.instance.obstacleFactory.stopFactory();
+		Play.balance(1);
+		Scenes.make("endPosJet", null, 4, 0);
+		GameObject jet = Scenes.winds<Jet>(Scenes.sprite("jet", null, 10, 0));
+		Play.balance(1.3f);
+		Assert.True(App.printed("sound: jet_loop"));
+		Assert.Equal(4f, jet.transform.position.x, 3);
+		float before = App.tilt;
+		App.wait(0.3f);
+		Assert.True(App.tilt < before - 5, "the jet pushes him right");
+		Play.balance(4);
+		Assert.True(jet == null);
+		Assert.Empty(Host.errors);
+	}
 }
