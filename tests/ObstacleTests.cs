@@ -127,6 +127,15 @@ public class ObstacleTests {
 		Assert.True(App.active("startCloud1/stormCloud"));
 		Assert.True(App.get<ParticleSystem>("rain").isPlaying);
 		Assert.True(App.printed("sound: lightning"));
+		moveMonkTo(82.5f);
+		Play.balance(5);
+		Assert.Equal(-6.05f, App.find("snowman").transform.localPosition.x, 2);
+		Assert.True(App.printed("sound: snowball"));
+		Assert.True(App.get<ParticleSystem>("snowParticleSystemNormal").isPlaying);
+		moveMonkTo(96.5f);
+		Play.balance(4);
+		Assert.Equal(-4.36f, App.find("snowman").transform.localPosition.x, 2);
+		Assert.False(App.monk.isDefeted());
 		Play.fall();
 		Assert.Equal(1f, App.get<SpriteRenderer>("startCloud1/orangeCloud").color.a, 2);
 		Assert.Equal(0f, App.get<SpriteRenderer>("startCloud1/stormCloud").color.a, 2);

@@ -89,7 +89,8 @@ public class RunTests {
 		Play.balance(2);
 		App.tap("pause_btn");
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(MasterAudio.isMuted);
+		MasterAudio.PlaySound("probe");
+		Assert.False(App.printed("sound: probe"), "muted");
 		Assert.True(App.get<Camera>("PauseCamera").enabled);
 		float height = App.monk.transform.position.y;
 		string time = App.get<GUIText>("GameUI/timer2").text;
@@ -98,7 +99,8 @@ public class RunTests {
 		Assert.Equal(time, App.get<GUIText>("GameUI/timer2").text);
 		App.tap("pauseContinue_btn");
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(MasterAudio.isMuted);
+		MasterAudio.PlaySound("probe");
+		Assert.True(App.printed("sound: probe"), "unmuted");
 		Play.balance(1);
 		Assert.True(App.monk.transform.position.y > height);
 		App.tap("pause_btn");

@@ -16,7 +16,8 @@ public class TitleTests {
 		App.tap("home_btn");
 		App.wait(0.2f);
 		Assert.True(App.active("soundOff_btn"));
-		Assert.True(MasterAudio.isMuted);
+		MasterAudio.PlaySound("probe");
+		Assert.False(App.printed("sound: probe"), "still muted");
 		Assert.False(App.printed("ad: offer wall connected"), "the reload does not connect again");
 		App.tap("soundOff_btn");
 		Assert.True(App.active("soundOn_btn"));

@@ -21,9 +21,8 @@ public abstract class SA_Singleton<T> where T : class, new() {
 }
 
 public class CEvent {
-	public string name;
 	public object data;
-	public CEvent(string name, object data) { this.name = name; this.data = data; }
+	public CEvent(object data) { this.data = data; }
 }
 
 /// <summary>Named events with listeners that take the event or nothing.</summary>
@@ -50,7 +49,7 @@ public class EventDispatcher<T> : SA_Singleton<T> where T : class, new() {
 		List<Delegate> list;
 		if (!listeners.TryGetValue(eventName, out list)) return;
 		foreach (Delegate d in list.ToArray()) {
-			if (d is Action) ((Action)d)(); else ((Action<CEvent>)d)(new CEvent(eventName, data));
+			if (d is Action) ((Action)d)(); else ((Action<CEvent>)d)(new CEvent(data));
 		}
 	}
 }
@@ -97,9 +96,8 @@ public class GooglePlayManager : EventDispatcher<GooglePlayManager> {
 	}
 }
 
-public class ISN_Result {
-	public bool IsSucceeded = true;
-}
+/// <summary>The result a scheduled notification reports back.</summary>
+public class ISN_Result { }
 
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager> {
 	public int ScheduleLocalNotification(string title, string message, int duration) {

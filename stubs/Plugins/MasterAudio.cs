@@ -7,8 +7,6 @@ public static class MasterAudio {
 	static bool muted;
 	static Dictionary<string, float> busVolumes = new Dictionary<string, float>();
 
-	public static bool isMuted { get { return muted; } }
-
 	public static void PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null, bool attachToSource = false, bool isChaining = false) {
 		if (!muted) Host.Print("sound", sType);
 	}
@@ -16,8 +14,6 @@ public static class MasterAudio {
 	public static void StopBus(string busName) { }
 
 	public static void FadeBusToVolume(string busName, float newVolume, float fadeTime) { busVolumes[busName] = newVolume; }
-
-	public static float busVolume(string busName) { float v; return busVolumes.TryGetValue(busName, out v) ? v : 1f; }
 
 	public static void StopEverything() { }
 

@@ -7,7 +7,6 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -175,10 +174,9 @@ namespace UnityEngine {
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
 		public float drag;
-		public float mass = 1;
-		public float gravityScale;
 
-		public void AddForce(Vector2 force) { velocity = velocity + force * (1f / 30f / mass); }
+		/// <summary>A force over one frame of 1/30 s on a mass of 1.</summary>
+		public void AddForce(Vector2 force) { velocity = velocity + force * (1f / 30f); }
 	}
 
 	public static class Physics2D {

@@ -103,8 +103,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 		public void SetActive(bool value) {
 			if (value == activeSelfFlag) return;
 			bool wasActive = activeInHierarchy;
@@ -211,8 +209,6 @@ namespace UnityEngine {
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.startCoroutine(this, routine, null); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
 		public Coroutine StartCoroutine(string methodName, object value) {
 			MethodInfo m = Host.method(GetType(), methodName);
 			object[] args = m.GetParameters().Length == 0 ? new object[0] : new object[] { value };
@@ -220,8 +216,6 @@ namespace UnityEngine {
 		}
 
 		public void StopCoroutine(string methodName) { Host.stopCoroutines(this, methodName); }
-
-		public void StopAllCoroutines() { Host.stopCoroutines(this, null); }
 
 		internal bool onEnableCalled;
 
@@ -269,10 +263,8 @@ namespace UnityEngine {
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 
-		public Transform root {
+		internal Transform root {
 			get {
 				Transform t = this;
 				while (t.parentTransform != null) t = t.parentTransform;
