@@ -43,11 +43,14 @@ public class CoinTests {
 		Assert.True(App.printed("sound: coin_collect"));
 
 		App.start(true);
-		PlayerPrefs.SetString("giftCountdownStartTime", DateTime.Now.AddSeconds(-181).ToString());
+		PlayerPrefs.SetString("giftCountdownStartTime", DateTime.Now.AddSeconds(-135).ToString());
 		App.start(true);
 		App.tap("play_btn");
 		App.wait(3.5f);
 		lose();
+		Assert.Matches("^4[345] Sec$", App.get<DynamicText>("giftButton/giftButtonText").text);
+		PlayerPrefs.SetString("giftCountdownStartTime", DateTime.Now.AddSeconds(-181).ToString());
+		App.wait(0.1f);
 		App.tap("giftActive_btn");
 		Assert.True(App.printed("notification: in 1800 s: Endless Balance: Your gift is ready!"));
 		Assert.InRange(CoinSystem.getInstance().getCoinsCount(), 160, 220);

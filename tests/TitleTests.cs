@@ -26,8 +26,10 @@ public class TitleTests {
 
 	[Fact]
 	public void theTitleSwaysTheMonkAndOpensLinksSharesAndTheLeaderboard() {
-		App.startPlayed();
+		App.start(false, p => { PlayerPrefs.SetInt(SaveGameManager.TUTORIAL_DONE, 1); PlayerPrefs.SetInt("CounSystem_coinCount", 1000); });
 		Assert.NotEqual(0f, App.tilt);
+		Assert.True(App.active("slotMachineButton/backgroundExpanded"));
+		Assert.Equal("1000", App.get<DynamicText>("slotMachineButton/coinTextExpanded").text);
 		App.tap("rate_btn");
 		Assert.True(App.printed("url: " + GlobalData.STORE_DEEPLINK_PLAY));
 		App.tap("promo_btn/banner_bots");
