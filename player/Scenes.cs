@@ -199,10 +199,7 @@ public static class Scenes {
 		snowmanGO.AddComponent<Animator>();
 		Snowman snowman = snowmanGO.AddComponent<Snowman>();
 		snowman.endMarker = m["snowmanEnd"];
-		GameObject snowball = obstacle("snowball");
-		snowball.AddComponent<ParticleSystem>();
-		snowball.AddComponent<Snowball>().gfx = sprite("gfx", snowball);
-		snowman.snowballPrefab = prefab(snowball);
+		snowman.snowballPrefab = prefab(burster<Snowball>("snowball"));
 		GameObject snow = make("snow");
 		particles("snowParticleSystemNormal", snow);
 		particles("snowParticleSystemLeft", snow);
@@ -525,31 +522,16 @@ public static class Scenes {
 		f.dovePrefab = prefab(simple<Dove>("dove"));
 		f.satellitePrefab = prefab(simple<Satellite>("satellite"));
 		f.supermanPrefab = prefab(simple<Superman>("superman"));
-		GameObject ice = obstacle("iceShard");
-		ice.AddComponent<ParticleSystem>();
-		ice.AddComponent<IceShard>().gfx = sprite("gfx", ice);
-		f.iceShardPrefab = prefab(ice);
-		GameObject asteroid = obstacle("asteroid");
-		asteroid.AddComponent<ParticleSystem>();
-		Asteroid a = asteroid.AddComponent<Asteroid>();
-		a.gfx = sprite("gfx", asteroid);
-		a.tailParticles = particles("tailParticles", asteroid);
+		f.iceShardPrefab = prefab(burster<IceShard>("iceShard"));
+		GameObject asteroid = burster<Asteroid>("asteroid");
+		asteroid.GetComponent<Asteroid>().tailParticles = particles("tailParticles", asteroid);
 		f.asteroidPrefab = prefab(asteroid);
-		GameObject lightning = obstacle("lightning");
-		lightning.AddComponent<ParticleSystem>();
-		lightning.AddComponent<Lightning>().gfx = sprite("gfx", lightning);
-		GameObject zeus = obstacle("zeus");
-		zeus.AddComponent<Animator>();
-		zeus.AddComponent<Zeus>().lightningPrefab = prefab(lightning);
-		f.zeusPrefab = prefab(zeus);
+		f.zeusPrefab = prefab(thrower<Zeus>("zeus", "lightningPrefab", burster<Lightning>("lightning")));
 		GameObject gift = obstacle("gift");
 		gift.AddComponent<ParticleSystem>();
 		Gift g = gift.AddComponent<Gift>();
 		g.gfx1 = sprite("gfx1", gift); g.gfx2 = sprite("gfx2", gift); g.gfx3 = sprite("gfx3", gift); g.gfx4 = sprite("gfx4", gift);
-		GameObject santa = obstacle("santa");
-		santa.AddComponent<Animator>();
-		santa.AddComponent<Santa>().giftPrefab = prefab(gift);
-		f.santaPrefab = prefab(santa);
+		f.santaPrefab = prefab(thrower<Santa>("santa", "giftPrefab", gift));
 		GameObject laser = obstacle("laser");
 		laser.AddComponent<Laser>().gfx = sprite("gfx", laser);
 		GameObject ufo = obstacle("ufoBeam");
@@ -558,13 +540,7 @@ public static class Scenes {
 		GameObject tractor = obstacle("ufoTractor");
 		tractor.AddComponent<UfoTractor>().tractor = sprite("tractor", tractor);
 		f.ufoTractorPrefab = prefab(tractor);
-		GameObject banana = obstacle("banana");
-		banana.AddComponent<ParticleSystem>();
-		banana.AddComponent<Banana>().gfx = sprite("gfx", banana);
-		GameObject gorilla = obstacle("gorilla");
-		gorilla.AddComponent<Animator>();
-		gorilla.AddComponent<Gorilla>().bananaPrefab = prefab(banana);
-		f.gorillaPrefab = prefab(gorilla);
+		f.gorillaPrefab = prefab(thrower<Gorilla>("gorilla", "bananaPrefab", burster<Banana>("banana")));
 		GameObject monkeys = obstacle("monkeys");
 		Monkeys ms = monkeys.AddComponent<Monkeys>();
 		for (int i = 1; i <= 7; i++) {
@@ -577,6 +553,23 @@ public static class Scenes {
 		f.monkeysPrefab = prefab(monkeys);
 		f.coinBirdPrefab = prefab(coinCarrier<CoinBird>("coinBird"));
 		f.coinMonkPrefab = prefab(coinCarrier<CoinMonk>("coinMonk"));
+	}
+
+	/// <summary>An obstacle whose script hides its "gfx" child and bursts into particles.</summary>
+	static GameObject burster<T>(string name) where T : MonoBehaviour {
+		GameObject go = obstacle(name);
+		go.AddComponent<ParticleSystem>();
+		T script = go.AddComponent<T>();
+		typeof(T).GetField("gfx").SetValue(script, sprite("gfx", go));
+		return go;
+	}
+
+	/// <summary>An animated obstacle that throws the given projectile.</summary>
+	static GameObject thrower<T>(string name, string field, GameObject projectile) where T : MonoBehaviour {
+		GameObject go = obstacle(name);
+		go.AddComponent<Animator>();
+		typeof(T).GetField(field).SetValue(go.AddComponent<T>(), prefab(projectile));
+		return go;
 	}
 
 	static GameObject simple<T>(string name) where T : MonoBehaviour {
