@@ -35,7 +35,7 @@ public class CoinTests {
 		App.tap("giftActive_btn");
 		Assert.True(App.printed("sound: coin_multi_drop"));
 		Assert.Equal(100, CoinSystem.getInstance().getCoinsCount());
-		Assert.True(App.printed("notification: in 180 s: Endless Balance: Your gift is ready!"));
+		Assert.True(App.printed("notification: in 180 s: " + GlobalData.APP_NAME_FOR_SHARING + ": Your gift is ready!"));
 		App.wait(0.1f);
 		Assert.False(App.active("giftActive_btn"));
 		Assert.Matches("^0:0[23]$", App.get<DynamicText>("giftButton/giftButtonText").text);
@@ -52,7 +52,7 @@ public class CoinTests {
 		PlayerPrefs.SetString("giftCountdownStartTime", DateTime.Now.AddSeconds(-181).ToString());
 		App.wait(0.1f);
 		App.tap("giftActive_btn");
-		Assert.True(App.printed("notification: in 1800 s: Endless Balance: Your gift is ready!"));
+		Assert.True(App.printed("notification: in 1800 s: " + GlobalData.APP_NAME_FOR_SHARING + ": Your gift is ready!"));
 		Assert.InRange(CoinSystem.getInstance().getCoinsCount(), 160, 220);
 	}
 
