@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// In-app purchases through the app store. A product's ID is the save key it unlocks, so the

@@ -37,7 +37,7 @@ namespace UnityEngine {
 		/// <summary>Whether printed lines also go to standard output.</summary>
 		public static bool echo = true;
 
-		public static long frameCount;
+		static long frameCount;
 
 		/// <summary>The name of the scene last built.</summary>
 		public static string loadedScene;

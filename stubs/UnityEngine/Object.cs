@@ -73,8 +73,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) {
 			goName = name;
 			Transform t = new Transform();
@@ -171,7 +169,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 
 		public Camera camera { get { return owner.GetComponent<Camera>(); } }
 		public Renderer renderer { get { return owner.GetComponent<Renderer>(); } }
@@ -262,7 +259,7 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } }
 
 		internal Transform root {
 			get {
@@ -282,7 +279,7 @@ namespace UnityEngine {
 			set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 lossyScale {
 			get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
@@ -327,7 +324,6 @@ namespace UnityEngine {
 		}
 
 		public void Translate(float x, float y, float z) { position = position + rotation * new Vector3(x, y, z); }
-		public void Translate(Vector3 v) { Translate(v.x, v.y, v.z); }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
