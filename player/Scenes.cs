@@ -130,10 +130,13 @@ public static class Scenes {
 		path.pathName = "bananapath";
 		path.nodes.AddRange(new[] { new Vector3(-3.5f, -0.3f, 0), new Vector3(-2.2f, 1.6f, 0), new Vector3(-0.8f, 1f, 0), new Vector3(0, 0, 0) });
 
-		// Cameras first: the HUD and screens hang under the stage camera.
+		// Cameras first: the HUD and screens hang under a camera of their own that stays at the
+		// origin and is Camera.main; the stage camera moves with the monk.
 		GameObject cameras = make("Cameras");
+		GameObject hud = make("HudCamera", cameras, 0, 0, -10);
+		hud.tag = "MainCamera";
+		hud.AddComponent<Camera>();
 		GameObject stage = make("StageCamera", cameras, 0, 0, -10);
-		stage.tag = "MainCamera";
 		stage.AddComponent<Camera>();
 		StageCam stageCam = stage.AddComponent<StageCam>();
 		stage.AddComponent<RumbleCam>();
@@ -174,18 +177,18 @@ public static class Scenes {
 		stageCam.bgrCam4 = bgrCams[3];
 		stageCam.bgrCamMountain = mountainCam;
 
-		// Screens under the stage camera; a smaller z is nearer, so it takes the touch.
-		GameObject tapArea = make("tapArea", stage, 0, 0, 9);
+		// Screens under the HUD camera; a smaller z is nearer, so it takes the touch.
+		GameObject tapArea = make("tapArea", hud, 0, 0, 9);
 		box(tapArea, 14, 10);
-		GameUI gameUI = buildHud(stage);
-		sprite("label_getReady", stage, 0, 1, 3);
-		sprite("label_go", stage, 0, 1, 3);
-		sprite("flyingCoinTarget", stage, 5, 4, 3);
-		GameObject pause = make("pauseScreen", stage, 0, 0, 1);
+		GameUI gameUI = buildHud(hud);
+		sprite("label_getReady", hud, 0, 1, 3);
+		sprite("label_go", hud, 0, 1, 3);
+		sprite("flyingCoinTarget", hud, 5, 4, 3);
+		GameObject pause = make("pauseScreen", hud, 0, 0, 1);
 		pause.AddComponent<Pause>();
 		button("pauseContinue_btn", pause, 0, 0.5f, 3, 1.2f);
 		button("home_btn", pause, 0, -1.5f, 3, 1.2f);
-		Tutorial tutorial = buildTutorial(stage);
+		Tutorial tutorial = buildTutorial(hud);
 
 		// The world: tree, background, clouds, weather.
 		Tree tree = buildTree(stage);
@@ -215,10 +218,10 @@ public static class Scenes {
 		lightning.gfx = animated("gfx", lightningGO);
 
 		// Title screen, game over, shop and slot machine.
-		StartScreen startScreen = buildTitle(stage);
-		GameOverScreen gameOver = buildGameOver(stage, gameUI, GameObject.Find("GameUI/pause_btn/coinCounter").GetComponent<CoinCounter>(), GameObject.Find("GameUI/tooltip_bgr").GetComponent<Tooltip>());
-		buildShop(stage, startScreen, swipeCamera);
-		SlotMachine slot = buildSlotMachine(stage, gameOver, startScreen, anim);
+		StartScreen startScreen = buildTitle(hud);
+		GameOverScreen gameOver = buildGameOver(hud, gameUI, GameObject.Find("GameUI/pause_btn/coinCounter").GetComponent<CoinCounter>(), GameObject.Find("GameUI/tooltip_bgr").GetComponent<Tooltip>());
+		buildShop(hud, startScreen, swipeCamera);
+		SlotMachine slot = buildSlotMachine(hud, gameOver, startScreen, anim);
 		gameOver.slotMachine = slot;
 
 		// GameCore and the obstacles.
@@ -292,8 +295,8 @@ public static class Scenes {
 		return go;
 	}
 
-	static GameUI buildHud(GameObject stage) {
-		GameObject hud = make("GameUI", stage, 0, 0, 4);
+	static GameUI buildHud(GameObject screens) {
+		GameObject hud = make("GameUI", screens, 0, 0, 4);
 		GameUI gameUI = hud.AddComponent<GameUI>();
 		make("timer2", hud).AddComponent<GUIText>();
 		make("remixScore1", hud).AddComponent<GUIText>();
@@ -324,8 +327,8 @@ public static class Scenes {
 		return gameUI;
 	}
 
-	static Tutorial buildTutorial(GameObject stage) {
-		GameObject go = make("tutorial", stage, 0, 0, 3);
+	static Tutorial buildTutorial(GameObject screens) {
+		GameObject go = make("tutorial", screens, 0, 0, 3);
 		Tutorial t = go.AddComponent<Tutorial>();
 		sprite("tapAnimationRight", go);
 		sprite("tapAnimationLeft", go);
@@ -357,8 +360,8 @@ public static class Scenes {
 		return tree;
 	}
 
-	static StartScreen buildTitle(GameObject stage) {
-		GameObject go = make("StartScreen", stage, 0, 0, 5);
+	static StartScreen buildTitle(GameObject screens) {
+		GameObject go = make("StartScreen", screens, 0, 0, 5);
 		StartScreen s = go.AddComponent<StartScreen>();
 		sprite("logo_part1", go, 0, 3);
 		sprite("logo_part2", go, 0, 2);
@@ -390,8 +393,8 @@ public static class Scenes {
 		return go;
 	}
 
-	public static GameOverScreen buildGameOver(GameObject stage, GameUI gameUI, CoinCounter coinCounter, Tooltip tooltip) {
-		GameObject go = make("gameOverScreen", stage, 0, 0, 6);
+	public static GameOverScreen buildGameOver(GameObject screens, GameUI gameUI, CoinCounter coinCounter, Tooltip tooltip) {
+		GameObject go = make("gameOverScreen", screens, 0, 0, 6);
 		GameOverScreen g = go.AddComponent<GameOverScreen>();
 		sprite("ribbon", go, 0, 2.6f);
 		sprite("label_new_highscore", go, 0, 2.5f);
@@ -413,8 +416,8 @@ public static class Scenes {
 		return g;
 	}
 
-	static void buildShop(GameObject stage, StartScreen startScreen, SwipeCamera swipeCamera) {
-		GameObject go = make("Shop", stage, 0, 0, 2.5f);
+	static void buildShop(GameObject screens, StartScreen startScreen, SwipeCamera swipeCamera) {
+		GameObject go = make("Shop", screens, 0, 0, 2.5f);
 		Shop shop = go.AddComponent<Shop>();
 		sprite("shop_bgr", go, 0, 0, 1);
 		button("close_btn", go, -5.5f, 4.35f, 1, 1);
@@ -453,8 +456,8 @@ public static class Scenes {
 		return box;
 	}
 
-	static SlotMachine buildSlotMachine(GameObject stage, GameOverScreen gameOver, StartScreen startScreen, ShaolinAnimation anim) {
-		GameObject go = make("SlotMachine", stage, 0, 0, 2);
+	static SlotMachine buildSlotMachine(GameObject screens, GameOverScreen gameOver, StartScreen startScreen, ShaolinAnimation anim) {
+		GameObject go = make("SlotMachine", screens, 0, 0, 2);
 		SlotMachine slot = go.AddComponent<SlotMachine>();
 		slot.gameOverScreen = gameOver;
 		slot.shaolinAnimation = anim;

@@ -130,6 +130,17 @@ public class RunTests {
 		Assert.True(App.monk.transform.position.y > 0, "he crashed before the ground");
 		App.wait(3.2f);
 		Assert.True(App.active("gameOverScreen/stageContinue_btn"));
+		App.wait(2);
+		// The screens stay in view however high the stage camera stopped: a finger takes the gift.
+		Vector2 gift = App.screenOf(App.find("giftActive_btn").transform.position);
+		Assert.InRange(gift.x, 0, Screen.width);
+		Assert.InRange(gift.y, 0, Screen.height);
+		int coins = CoinSystem.getInstance().getCoinsCount();
+		Host.SetTouches(gift);
+		Host.Step();
+		Host.SetTouches();
+		Host.Step();
+		Assert.Equal(coins + 100, CoinSystem.getInstance().getCoinsCount());
 	}
 
 	[Fact]
