@@ -20,8 +20,9 @@ public class BackgroundLightning : MonoBehaviour {
 		// Inclusive at the start marker, exclusive at the end.
 		if(shaolin.transform.position.y >= startPoint.transform.position.y && shaolin.transform.position.y < endPoint.transform.position.y) {
 			if (!isActive) {
-				// The first flash comes 3 seconds after the player enters the band; leaving
-				// cancels the next flash but not one already waiting.
+				// The first flash comes 3 seconds after the player enters the band; a flash still
+				// waiting from an earlier stay is dropped, and leaving cancels the next flash.
+				StopAllCoroutines();
 				StartCoroutine(flash(3));
 			}
 			isActive = true;

@@ -43,8 +43,8 @@ public class CallbackButton : MonoBehaviour
     public void enable()
     {
         // Clears the remembered press so a touch that began while disabled cannot complete a
-        // click.
-        touchedButtonName = string.Empty;
+        // click; a press on a button that stays enabled is kept.
+        if(!isEnabled) touchedButtonName = string.Empty;
         isEnabled = true;
       	gameObject.GetComponent<BoxCollider2D>().enabled = true;
     }
@@ -114,10 +114,10 @@ public class CallbackButton : MonoBehaviour
             }
             else if (phase == TouchPhase.Ended){
                 // Released over a different collider than the one pressed, so the stored name is
-                // replaced and this button does not fire.
+                // cleared and this button does not fire.
                 if(touchedButtonName != clickedCollider.transform.gameObject.name)
                 {
-                    touchedButtonName  = clickedCollider.transform.gameObject.name;
+                    touchedButtonName  = string.Empty;
                     resetButton();
                 }
             }
@@ -136,6 +136,7 @@ public class CallbackButton : MonoBehaviour
                 }
             }
         }else if(!clickedCollider){
+            if (phase == TouchPhase.Began) touchedButtonName = string.Empty;
             resetButton();
         }
     }

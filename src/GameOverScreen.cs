@@ -217,7 +217,6 @@ public class GameOverScreen : MonoBehaviour
 		this.winButton.transform.position = new Vector3(0f, 1.7f, 0f);
 		this.giftButton.transform.position = new Vector3(0f, 1.7f, 0f);
 		this.watchVidButton.transform.position = new Vector3(0f, 1.7f, 0f);
-		this.checkButtonStates();
 		iTween.MoveTo(this.winButton, iTween.Hash(new object[]
 		{
 			"y",
@@ -250,6 +249,8 @@ public class GameOverScreen : MonoBehaviour
 			}));
 			this.watchVidButton.GetComponent<CallbackButton>().enable();
 		}
+		// Checked last, so the video button stays off within 60 s of the last rewarded ad.
+		this.checkButtonStates();
 	}
 
 	/// <summary>

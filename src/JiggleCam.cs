@@ -40,6 +40,7 @@ public class JiggleCam : MonoBehaviour {
 	}
 	
 	public void jiggleCam (float amt, float duration){
+		stopJiggleCam(); // a shake still running ends first, back at its start position
 		camStartPos = transform.position; //store so when we stop it we can set it back to this start position!
 		jiggleAmt = amt;
 		// The coroutine is started by its name so stopJiggleCam can stop it by the same string.

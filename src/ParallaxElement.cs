@@ -20,6 +20,7 @@ public class ParallaxElement : MonoBehaviour {
 	private Stage parent;
 	
 	private bool stopped = true;
+	private bool looping;
 	
 	// Use this for initialization
 	void Start () {
@@ -90,7 +91,9 @@ public class ParallaxElement : MonoBehaviour {
 	}
 	
 	IEnumerator resetPosition() {
+		looping = true;
 		yield return new WaitForSeconds(loopDelay);
+		looping = false;
 		transform.position = loopPoint;
 		
 		// repeat animation
@@ -114,13 +117,12 @@ public class ParallaxElement : MonoBehaviour {
 		
 		// check if position reached
 		if (endPoint.x < loopPoint.x) {
-			if (transform.position.x <= endPoint.x) {
-				// This fires on every frame until the delayed jump lands, so several resetPosition
-				// coroutines can be queued during loopDelay.
+			if (transform.position.x <= endPoint.x && !looping) {
+				// One resetPosition at a time, though the end stays reached during loopDelay.
 				StartCoroutine(resetPosition());
 			}
 		} else {
-			if (transform.position.x >= endPoint.x) {
+			if (transform.position.x >= endPoint.x && !looping) {
 				StartCoroutine(resetPosition());
 			}			
 		}

@@ -17,6 +17,7 @@ public class ParticleController : MonoBehaviour {
 		particleSystem.Stop();
 		particleSystem.Clear();
 		particleSystem.enableEmission = false;
+		isPlaying = false;
 	}
 	void Update () {
 		if(shaolin.transform.position.y>=startPoint.transform.position.y

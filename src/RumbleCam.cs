@@ -41,6 +41,7 @@ public class RumbleCam : MonoBehaviour {
 	}
 	
 	public void rumble (){
+        stopRumble(); // a rumble still running ends first, back at its rest position
         // The count must be reset before each rumble so the amplitude starts again at full 0.2.
         shakeCount = 0.5f;
 		camStartPos = transform.position; //store so when we stop it we can set it back to this start position!
@@ -50,6 +51,7 @@ public class RumbleCam : MonoBehaviour {
 	
     public void rumbleSumo()
     {
+		stopRumble();
 		shakeCount = 0.5f;
 		camStartPos = transform.position; //store so when we stop it we can set it back to this start position!
 		jiggleAmt = 0.2f;

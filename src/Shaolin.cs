@@ -197,8 +197,8 @@ public class Shaolin : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Overrides currSpeed only; the base speed comes back after timeInSeconds. An overlapping
-	/// boost is cut short when the earlier timer ends.
+	/// Overrides currSpeed only; the base speed comes back after timeInSeconds unless he has
+	/// fallen by then. An overlapping boost is cut short when the earlier timer ends.
 	/// </summary>
 	public void speedBoost(float boostSpeed, float timeInSeconds){
 		currSpeed = boostSpeed;
@@ -207,7 +207,7 @@ public class Shaolin : MonoBehaviour {
 
 	IEnumerator backToNormalSpeed(float waitTime){
 		yield return new WaitForSeconds(waitTime);
-		currSpeed = speed;
+		if(!gameOver) currSpeed = speed;
 	}
 
 	/// <summary>
@@ -238,8 +238,8 @@ public class Shaolin : MonoBehaviour {
 	}
 
 	public void activateBalanceInput(){
-		ignoreRightInput = true;
-		ignoreLeftInput = true;
+		ignoreRightInput = false;
+		ignoreLeftInput = false;
 	}
 	
 	/// <summary>
@@ -469,7 +469,7 @@ public class Shaolin : MonoBehaviour {
 
 	void handleUserInput(){
 
-		if(Input.touchCount > 0){
+		if(Input.touchCount > 0 && !ignoreUserInput){
 
 			// A second finger jumps, but the side of the push comes only from the first touch.
 			if(Input.touchCount > 1){
@@ -480,11 +480,11 @@ public class Shaolin : MonoBehaviour {
 				// The left half of the screen pushes the monk left (positive grav); the right half
 				// pushes right.
 				if(Input.GetTouch(0).position.x < Screen.width/2){
-					leftPressed = true;
+					leftPressed = !ignoreLeftInput;
 					rightPressed = false;
 				}else{
 					leftPressed = false;
-					rightPressed = true;
+					rightPressed = !ignoreRightInput;
 				}
 			}else{
 				leftPressed = false;

@@ -36,6 +36,7 @@ public class SnowParticles : MonoBehaviour {
 		particleSystemFromLeft.enableEmission = false;
 		particleSystemFromRight.enableEmission = false;
 		particleSystemFromTop.enableEmission = false;
+		isPlaying = false;
 	}
 	void changeWindForce()
 	{
@@ -148,6 +149,7 @@ public class SnowParticles : MonoBehaviour {
 				// On entering, the first gust change waits 2 seconds and starts calm.
 				windChangeCounter =2.0f;
 				force=0.0f;
+				windDirection = 0;
 			}
 		}
 		else if(isPlaying){

@@ -67,6 +67,12 @@ public class CoinTests {
 		Assert.Equal(40, CoinSystem.getInstance().getCoinsCount());
 		Assert.Equal("40", App.get<DynamicText>("coinCounter/plusTextHolder/plusText").text);
 		Assert.Equal(1.7f, App.find("watchvidButton").transform.position.y, 2);
+		App.tap("stageContinue_btn");
+		App.wait(3.5f);
+		lose();
+		App.tap("watchvidButton");
+		Assert.Equal(1, App.count("ad: rewardedVideoZone"));
+		Assert.Equal(40, CoinSystem.getInstance().getCoinsCount());
 	}
 
 	static void loseFourTimes() {

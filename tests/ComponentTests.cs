@@ -266,4 +266,19 @@ public class ComponentTests {
 		Assert.True(jet == null);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void aShakeStartedDuringAnotherEndsWhereTheFirstBegan() {
+		RumbleCam rumble = null;
+		JiggleCam jiggle = null;
+		App.startScene(() => { rumble = Scenes.make("rumble").AddComponent<RumbleCam>(); jiggle = Scenes.make("jiggle").AddComponent<JiggleCam>(); });
+		rumble.rumble();
+		jiggle.jiggleCam(5, 0.5f);
+		Host.Step();
+		rumble.rumble();
+		jiggle.jiggleCam(5, 0.5f);
+		App.wait(1);
+		Assert.Equal(0f, rumble.transform.position.y);
+		Assert.Equal(0f, jiggle.transform.position.y);
+	}
 }

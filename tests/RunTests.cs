@@ -161,4 +161,15 @@ public class RunTests {
 		Assert.True(App.monk.transform.position.y > -1);
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void aFallWhileTheStartBoostRunsStillEndsTheRun() {
+		App.startPlayed();
+		App.tap("play_btn");
+		App.wait(3.65f);
+		App.monk.addForceBoost(1000);
+		App.wait(4);
+		Assert.True(App.active("gameOverScreen/stageContinue_btn"));
+		Assert.True(App.monk.transform.position.y < -7);
+	}
 }

@@ -46,4 +46,24 @@ public class TitleTests {
 		App.tap("play_btn");
 		Assert.Equal(0f, App.tilt);
 	}
+
+	[Fact]
+	public void aPressThatDoesNotBeginOnAButtonDoesNotClickIt() {
+		App.startPlayed();
+		Vector2 play = App.screenOf(App.find("play_btn").transform.position);
+		Vector2 empty = new Vector2(128, 460);
+		Vector2 shop = App.screenOf(App.find("shop_btn").transform.position);
+		// The first press leaves play_btn remembered; the next two begin off it and end on it.
+		foreach (Vector2[] press in new[] { new[] { play, empty }, new[] { empty, play }, new[] { shop, play } }) {
+			Host.SetTouches(press[0]);
+			App.wait(0.1f);
+			Host.SetTouches(press[1]);
+			App.wait(0.1f);
+			Host.SetTouches();
+			App.wait(0.1f);
+			Assert.True(App.get<BoxCollider2D>("play_btn").enabled, "no click from " + press[0] + " to " + press[1]);
+		}
+		App.tap("play_btn");
+		Assert.False(App.get<BoxCollider2D>("play_btn").enabled);
+	}
 }

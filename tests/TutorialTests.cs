@@ -19,6 +19,11 @@ public class TutorialTests {
 		Host.SetTouches();
 		waitFor(() => App.active("tutorial/tapAnimationRight"), 3);
 		Assert.False(GameCore.instance.gameRunning);
+		App.find("shaolin/monkGfx").transform.rotation = Quaternion.Euler(0, 0, 1);
+		Host.SetTouches(new Vector2(900, 300));
+		App.wait(0.2f);
+		Assert.Equal(1, App.tilt, 3);
+		Host.SetTouches();
 		float height = App.monk.transform.position.y;
 		App.wait(1.5f);
 		Assert.Equal(height, App.monk.transform.position.y);

@@ -214,6 +214,8 @@ namespace UnityEngine {
 
 		public void StopCoroutine(string methodName) { Host.stopCoroutines(this, methodName); }
 
+		public void StopAllCoroutines() { Host.stopCoroutines(this, null); }
+
 		internal bool onEnableCalled;
 
 		internal override Component cloneFor(GameObject target, Func<object, object> map) {
