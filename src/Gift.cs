@@ -55,10 +55,10 @@ public class Gift : MonoBehaviour {
 		startTime = Time.time;
 		journeyLength = Vector3.Distance(transform.position, endPoint);
 		
-		// Random.Range with ints excludes the upper bound, so a is 0 to 3 and exactly one graphic
-		// is shown.
-		int a = Random.Range(0,4);
-		switch(a)
+		// Random.Range with ints excludes the upper bound, so gfxIndex is 0 to 3 and exactly one
+		// graphic is shown.
+		int gfxIndex = Random.Range(0,4);
+		switch(gfxIndex)
 		{
       case 0:
 			  gfx1.SetActive(true);

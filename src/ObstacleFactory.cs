@@ -404,13 +404,13 @@ public class ObstacleFactory : MonoBehaviour
 	private void addCoinBird()
 	{
 		secondsToNextObstacleJump += CoinBird.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(coinBirdPrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(coinBirdPrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addCoinMonk()
 	{
 		secondsToNextObstacleJump += CoinMonk.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(coinMonkPrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(coinMonkPrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	/// <summary>
@@ -420,25 +420,25 @@ public class ObstacleFactory : MonoBehaviour
 	private void addBird()
 	{
 		secondsToNextObstacleJump += Bird.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(birdPrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(birdPrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addBird2()
 	{
 		secondsToNextObstacleJump += Bird.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(bird2Prefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(bird2Prefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addBees()
 	{
 		secondsToNextObstacleJump += Bees.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(beesPrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(beesPrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addDove()
 	{
 		secondsToNextObstacleJump += Dove.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(dovePrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(dovePrefab, new Vector3(GameObject.Find("ObstacleStartXRight").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addSatellite()
@@ -446,14 +446,14 @@ public class ObstacleFactory : MonoBehaviour
 		secondsToNextObstacleJump += Satellite.completionTime;
 		// Range(0, 2) gives 0 or 1: 1 starts on the left, 0 on the right. The satellite then flies
 		// to the mirror of its start x.
-		GameObject gameObject = ((UnityEngine.Random.Range(0, 2) != 0) ? GameObject.Find("ObstacleStartXLeft") : GameObject.Find("ObstacleStartXRight"));
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(satellitePrefab, new Vector3(gameObject.transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		GameObject startMarker = ((UnityEngine.Random.Range(0, 2) != 0) ? GameObject.Find("ObstacleStartXLeft") : GameObject.Find("ObstacleStartXRight"));
+		UnityEngine.Object.Instantiate(satellitePrefab, new Vector3(startMarker.transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addSuperman()
 	{
 		secondsToNextObstacleJump += Superman.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(supermanPrefab, new Vector3(GameObject.Find("ObstacleStartXLeft").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(supermanPrefab, new Vector3(GameObject.Find("ObstacleStartXLeft").transform.position.x, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	/// <summary>
@@ -463,41 +463,41 @@ public class ObstacleFactory : MonoBehaviour
 	public void addWind(float direction = 0f)
 	{
 		secondsToNextObstacleForce += Wind.completionTime;
-		float num = 1f;
+		float xScale = 1f;
 		if (UnityEngine.Random.Range(0, 2) == 0)
 		{
-			num = -1f;
+			xScale = -1f;
 		}
 		if (direction != 0f)
 		{
-			num = direction;
+			xScale = direction;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(windPrefab, new Vector3(0f, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
-		gameObject.transform.localScale = new Vector3(num, 1f, 1f);
+		GameObject wind = UnityEngine.Object.Instantiate(windPrefab, new Vector3(0f, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		wind.transform.localScale = new Vector3(xScale, 1f, 1f);
 	}
 
 	private void addHeavyWind()
 	{
 		secondsToNextObstacleForce += HeavyWind.completionTime;
-		float num = 1f;
+		float xScale = 1f;
 		if (UnityEngine.Random.Range(0, 2) == 0)
 		{
-			num = -1f;
+			xScale = -1f;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(heavyWindPrefab, new Vector3(0f, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
-		gameObject.transform.localScale = new Vector3(num, 1f, 1f);
+		GameObject heavyWind = UnityEngine.Object.Instantiate(heavyWindPrefab, new Vector3(0f, shaolinGO.transform.position.y, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		heavyWind.transform.localScale = new Vector3(xScale, 1f, 1f);
 	}
 
 	private void addHelicopter()
 	{
 		secondsToNextObstacleForce += Helicopter.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(helicopterPrefab, new Vector3(GameObject.Find("startPosHelicopter").transform.position.x, shaolinGO.transform.position.y + Helicopter.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(helicopterPrefab, new Vector3(GameObject.Find("startPosHelicopter").transform.position.x, shaolinGO.transform.position.y + Helicopter.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addHelicopter2()
 	{
 		secondsToNextObstacleForce += Helicopter2.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(helicopter2Prefab, new Vector3(GameObject.Find("startPosHelicopter").transform.position.x, shaolinGO.transform.position.y + Helicopter.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(helicopter2Prefab, new Vector3(GameObject.Find("startPosHelicopter").transform.position.x, shaolinGO.transform.position.y + Helicopter.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addJet()
@@ -507,30 +507,30 @@ public class ObstacleFactory : MonoBehaviour
 	private void addIceShard()
 	{
 		secondsToNextObstacleJump += IceShard.completionTime;
-		GameObject gameObject = ((UnityEngine.Random.Range(0, 2) != 0) ? GameObject.Find("ObstacleStartXLeft") : GameObject.Find("ObstacleStartXRight"));
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(iceShardPrefab, new Vector3(gameObject.transform.position.x, shaolinGO.transform.position.y + IceShard.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		GameObject startMarker = ((UnityEngine.Random.Range(0, 2) != 0) ? GameObject.Find("ObstacleStartXLeft") : GameObject.Find("ObstacleStartXRight"));
+		GameObject iceShard = UnityEngine.Object.Instantiate(iceShardPrefab, new Vector3(startMarker.transform.position.x, shaolinGO.transform.position.y + IceShard.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
 		// An obstacle starting on the right is flipped horizontally.
-		if (gameObject.name == "ObstacleStartXRight")
+		if (startMarker.name == "ObstacleStartXRight")
 		{
-			gameObject2.transform.localScale = new Vector3(-1f, 1f, 1f);
+			iceShard.transform.localScale = new Vector3(-1f, 1f, 1f);
 		}
 	}
 
 	private void addAsteroid()
 	{
 		secondsToNextObstacleJump += Asteroid.completionTime;
-		GameObject gameObject = ((UnityEngine.Random.Range(0, 2) != 0) ? GameObject.Find("ObstacleStartXLeft") : GameObject.Find("ObstacleStartXRight"));
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(asteroidPrefab, new Vector3(gameObject.transform.position.x, shaolinGO.transform.position.y + IceShard.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
-		if (gameObject.name == "ObstacleStartXRight")
+		GameObject startMarker = ((UnityEngine.Random.Range(0, 2) != 0) ? GameObject.Find("ObstacleStartXLeft") : GameObject.Find("ObstacleStartXRight"));
+		GameObject asteroid = UnityEngine.Object.Instantiate(asteroidPrefab, new Vector3(startMarker.transform.position.x, shaolinGO.transform.position.y + IceShard.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		if (startMarker.name == "ObstacleStartXRight")
 		{
-			gameObject2.transform.localScale = new Vector3(-1f, 1f, 1f);
+			asteroid.transform.localScale = new Vector3(-1f, 1f, 1f);
 		}
 	}
 
 	private void addZeus()
 	{
 		secondsToNextObstacleJump += Zeus.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(zeusPrefab, new Vector3(GameObject.Find("startPosZeus").transform.position.x, shaolinGO.transform.position.y + Zeus.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(zeusPrefab, new Vector3(GameObject.Find("startPosZeus").transform.position.x, shaolinGO.transform.position.y + Zeus.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addSanta()
@@ -540,33 +540,33 @@ public class ObstacleFactory : MonoBehaviour
 		// localScale.x, so this flip also decides which side it flies toward. The Helicopter y
 		// offset here lasts only until Santa's first LateUpdate, which resets the height to the
 		// hero's plus Santa.yOffset.
-		float num = ((UnityEngine.Random.Range(0, 2) == 0) ? GameObject.Find("startPosZeus").transform.position.x : (GameObject.Find("startPosZeus").transform.position.x * -1f));
-		GameObject gameObject = UnityEngine.Object.Instantiate(santaPrefab, new Vector3(num, shaolinGO.transform.position.y + Helicopter.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
-		if (num > 0f)
+		float startX = ((UnityEngine.Random.Range(0, 2) == 0) ? GameObject.Find("startPosZeus").transform.position.x : (GameObject.Find("startPosZeus").transform.position.x * -1f));
+		GameObject santa = UnityEngine.Object.Instantiate(santaPrefab, new Vector3(startX, shaolinGO.transform.position.y + Helicopter.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		if (startX > 0f)
 		{
-			gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
+			santa.transform.localScale = new Vector3(-1f, 1f, 1f);
 		}
 	}
 
 	private void addUfoBeam()
 	{
-		float num = ((UnityEngine.Random.Range(0, 2) == 0) ? GameObject.Find("startPosZeus").transform.position.x : (GameObject.Find("startPosZeus").transform.position.x * -1f));
+		float startX = ((UnityEngine.Random.Range(0, 2) == 0) ? GameObject.Find("startPosZeus").transform.position.x : (GameObject.Find("startPosZeus").transform.position.x * -1f));
 		secondsToNextObstacleJump += UfoBeam.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(ufoBeamPrefab, new Vector3(num, shaolinGO.transform.position.y + UfoBeam.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
-		if (num > 0f)
+		GameObject ufoBeam = UnityEngine.Object.Instantiate(ufoBeamPrefab, new Vector3(startX, shaolinGO.transform.position.y + UfoBeam.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		if (startX > 0f)
 		{
-			gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
+			ufoBeam.transform.localScale = new Vector3(-1f, 1f, 1f);
 		}
 	}
 
 	private void addUfoTractor()
 	{
-		float num = ((UnityEngine.Random.Range(0, 2) == 0) ? GameObject.Find("startPosZeus").transform.position.x : (GameObject.Find("startPosZeus").transform.position.x * -1f));
+		float startX = ((UnityEngine.Random.Range(0, 2) == 0) ? GameObject.Find("startPosZeus").transform.position.x : (GameObject.Find("startPosZeus").transform.position.x * -1f));
 		secondsToNextObstacleForce += UfoTractor.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(ufoTractorPrefab, new Vector3(num, shaolinGO.transform.position.y + UfoTractor.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
-		if (num > 0f)
+		GameObject ufoTractor = UnityEngine.Object.Instantiate(ufoTractorPrefab, new Vector3(startX, shaolinGO.transform.position.y + UfoTractor.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		if (startX > 0f)
 		{
-			gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
+			ufoTractor.transform.localScale = new Vector3(-1f, 1f, 1f);
 		}
 	}
 
@@ -579,12 +579,12 @@ public class ObstacleFactory : MonoBehaviour
 	private void addGorilla()
 	{
 		secondsToNextObstacleJump += Gorilla.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(gorillaPrefab, new Vector3(GameObject.Find("startGorilla").transform.position.x, shaolinGO.transform.position.y + Gorilla.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(gorillaPrefab, new Vector3(GameObject.Find("startGorilla").transform.position.x, shaolinGO.transform.position.y + Gorilla.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private void addMonkeys()
 	{
 		secondsToNextObstacleForce += Monkeys.completionTime;
-		GameObject gameObject = UnityEngine.Object.Instantiate(monkeysPrefab, new Vector3(0f, shaolinGO.transform.position.y + Monkeys.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(monkeysPrefab, new Vector3(0f, shaolinGO.transform.position.y + Monkeys.yOffset, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 }

@@ -65,7 +65,7 @@ public class Santa : MonoBehaviour
 	private IEnumerator addLightning(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		GameObject gameObject = UnityEngine.Object.Instantiate(giftPrefab, new Vector3(base.transform.position.x + 0.2f, base.transform.position.y + 0.45f, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+		UnityEngine.Object.Instantiate(giftPrefab, new Vector3(base.transform.position.x + 0.2f, base.transform.position.y + 0.45f, 0f), Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 	}
 
 	private IEnumerator resetAnimation(float delay)

@@ -64,14 +64,14 @@ public class Satellite : MonoBehaviour
 			// Example: speed 10 and a path from -8 to 8 gives a length of 16, so the crossing
 			// takes 1.6 s. Lerp clamps t at 1, so x eventually equals endPoint.x exactly.
 			// increaseSpeed during flight rescales all elapsed distance, so the position jumps.
-			float num = (Time.time - startTime) * speed;
-			float t = num / journeyLength;
-			base.transform.position = Vector3.Lerp(startPoint, endPoint, t);
+			float distCovered = (Time.time - startTime) * speed;
+			float fracJourney = distCovered / journeyLength;
+			base.transform.position = Vector3.Lerp(startPoint, endPoint, fracJourney);
 			// kick is called on every frame the satellite is within 1.5 units of the hero's x.
 			if (base.transform.position.x < shaolin.transform.position.x + 1.5f && base.transform.position.x > shaolin.transform.position.x - 1.5f)
 			{
-				bool num2 = shaolin.kick();
-				if (!achievementEarned && num2)
+				bool didKick = shaolin.kick();
+				if (!achievementEarned && didKick)
 				{
 					achievementEarned = true;
 				}

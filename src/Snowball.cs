@@ -64,14 +64,14 @@ public class Snowball : MonoBehaviour
 	{
 		if (base.transform.position.x != endPoint.x)
 		{
-			float num = (Time.time - startTime) * speed;
-			float t = num / journeyLength;
-			base.transform.position = Vector3.Lerp(startPoint, endPoint, t);
+			float distCovered = (Time.time - startTime) * speed;
+			float fracJourney = distCovered / journeyLength;
+			base.transform.position = Vector3.Lerp(startPoint, endPoint, fracJourney);
 			// A much narrower hit window than the satellite: 0.3 units either side.
 			if (base.transform.position.x < shaolin.transform.position.x + 0.3f && base.transform.position.x > shaolin.transform.position.x - 0.3f)
 			{
-				bool num2 = shaolin.kick();
-				if (!achievementEarned && num2)
+				bool didKick = shaolin.kick();
+				if (!achievementEarned && didKick)
 				{
 					achievementEarned = true;
 				}

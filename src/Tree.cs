@@ -231,16 +231,16 @@ public class Tree : MonoBehaviour {
 		// sequence, then a final return to zero.
 		amount /= 2;
 
-		int num = time *4;
+		int steps = time *4;
 
-		for (int i=0; i<num; i++) {
+		for (int i=0; i<steps; i++) {
 			float val = i%2==0?amount:-amount;
 			// currTop is only set by changeTop, so shaking before the first top change has no top
 			// to act on.
-			currTop.RotateTo(new Vector3(0,0,val),(float)time/num, (float)(i*time)/num);
+			currTop.RotateTo(new Vector3(0,0,val),(float)time/steps, (float)(i*time)/steps);
 		}
 
-		currTop.RotateTo(new Vector3(0,0,0),(float)time/num,time);
+		currTop.RotateTo(new Vector3(0,0,0),(float)time/steps,time);
 	}
 
 	public bool isTop1Active () {
