@@ -28,12 +28,12 @@ public class DragCamera : MonoBehaviour
 		this.isMoving = false;
 		// Visible width of the orthographic camera: for size 5 and aspect 1.5, height 10 and width
 		// 15.
-		float x = 2f * base.camera.orthographicSize;
-		float num = x * base.camera.aspect;
+		float viewHeight = 2f * base.camera.orthographicSize;
+		float viewWidth = viewHeight * base.camera.aspect;
 		// Clamp range keeps the view inside map_bg: a 40-wide background with a 15-wide view gives
 		// minX -12.5 and maxX 12.5. Needs an object named map_bg with a renderer.
-		this.minX = -GameObject.Find("map_bg").renderer.bounds.size.x / 2f + num / 2f;
-		this.maxX = GameObject.Find("map_bg").renderer.bounds.size.x / 2f - num / 2f;
+		this.minX = -GameObject.Find("map_bg").renderer.bounds.size.x / 2f + viewWidth / 2f;
+		this.maxX = GameObject.Find("map_bg").renderer.bounds.size.x / 2f - viewWidth / 2f;
 		base.camera.gameObject.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z);
 	}
 
@@ -67,21 +67,19 @@ public class DragCamera : MonoBehaviour
 			{
 				// Stops any leftover Rigidbody2D motion so the grab point stays under the finger.
 				base.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 0f);
-				Vector3 vector = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-				Vector2 vector2 = new Vector2(vector.x, vector.y);
-				this.dragOrigin = new Vector3(vector2.x, 0f, 0f);
+				Vector3 touchPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+				this.dragOrigin = new Vector3(touchPoint.x, 0f, 0f);
 			}
 			if (Input.GetTouch(0).phase == TouchPhase.Moved)
 			{
-				Vector3 vector3 = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-				Vector2 vector4 = new Vector2(vector3.x, vector3.y);
-				Vector3 lhs = new Vector3(vector4.x, 0f, 0f);
+				Vector3 touchPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+				Vector3 currentPoint = new Vector3(touchPoint.x, 0f, 0f);
 				// Moving the camera by origin minus current point keeps the grabbed world point
 				// under the finger; origin is not reset because the camera move shifts the
 				// finger's world point too.
-				Vector3 vector5 = this.dragOrigin - lhs;
-				float num = base.transform.position.x + vector5.x;
-				base.transform.position = new Vector3(num, base.transform.position.y, base.transform.position.z);
+				Vector3 dragOffset = this.dragOrigin - currentPoint;
+				float newX = base.transform.position.x + dragOffset.x;
+				base.transform.position = new Vector3(newX, base.transform.position.y, base.transform.position.z);
 			}
 		}
 	}
@@ -92,7 +90,7 @@ public class DragCamera : MonoBehaviour
 	public void moveTo(float xPos, float time = 1f)
 	{
 		this.isMoving = true;
-		iTween.MoveTo(((Component)base.camera).gameObject, iTween.Hash(new object[]
+		iTween.MoveTo(base.camera.gameObject, iTween.Hash(new object[]
 		{
 			"x",
 			xPos,

@@ -13,11 +13,11 @@ public class FlyingCoin : MonoBehaviour
 		iTweenExtensions.MoveTo(base.gameObject, localPosition, 1f, 0f);
 		Vector3 position = GameObject.Find("flyingCoinTarget").GetComponent<Transform>().position;
 		// Then flies to flyingCoinTarget after a delay of 1 to 1.5 s, taking 0.4 to 1.4 s.
-		float num = UnityEngine.Random.Range(0.4f, 1.4f);
-		float num2 = UnityEngine.Random.Range(1f, 1.5f);
-		iTweenExtensions.MoveTo(base.gameObject, position, num, num2);
+		float flightTime = UnityEngine.Random.Range(0.4f, 1.4f);
+		float flightDelay = UnityEngine.Random.Range(1f, 1.5f);
+		iTweenExtensions.MoveTo(base.gameObject, position, flightTime, flightDelay);
 		// Sound and destroy fire when the second move ends: delay plus flight time.
-		base.StartCoroutine(this.playSound(num2 + num));
+		base.StartCoroutine(this.playSound(flightDelay + flightTime));
 	}
 
 	private IEnumerator playSound(float delay)
@@ -25,6 +25,5 @@ public class FlyingCoin : MonoBehaviour
 		yield return new WaitForSeconds(delay);
 		MasterAudio.PlaySound("coin_collect", 1f, null, 0f, null);
 		UnityEngine.Object.Destroy(base.gameObject);
-		yield break;
 	}
 }

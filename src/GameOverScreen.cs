@@ -175,31 +175,30 @@ public class GameOverScreen : MonoBehaviour
 	/// </summary>
 	private void scheduleGift()
 	{
-		List<int> list = new List<int>();
-		list.Add(60);
-		list.Add(70);
-		list.Add(80);
-		list.Add(90);
-		list.Add(100);
-		list.Add(110);
-		list.Add(120);
-		List<int> list2 = list;
-		int num = list2[UnityEngine.Random.Range(0, list2.Count)];
+		List<int> giftSizes = new List<int>();
+		giftSizes.Add(60);
+		giftSizes.Add(70);
+		giftSizes.Add(80);
+		giftSizes.Add(90);
+		giftSizes.Add(100);
+		giftSizes.Add(110);
+		giftSizes.Add(120);
+		int giftCoins = giftSizes[UnityEngine.Random.Range(0, giftSizes.Count)];
 		if (CoinGift.getInstance().getReceivedGiftsCount() == 1)
 		{
-			CoinGift.getInstance().scheduleGift(num, 180, "Your gift is ready!");
+			CoinGift.getInstance().scheduleGift(giftCoins, 180, "Your gift is ready!");
 		}
 		else if (CoinGift.getInstance().getReceivedGiftsCount() == 2)
 		{
-			CoinGift.getInstance().scheduleGift(num, 1800, "Your gift is ready!");
+			CoinGift.getInstance().scheduleGift(giftCoins, 1800, "Your gift is ready!");
 		}
 		else if (CoinGift.getInstance().getReceivedGiftsCount() == 3)
 		{
-			CoinGift.getInstance().scheduleGift(num, 7200, "Your gift is ready!");
+			CoinGift.getInstance().scheduleGift(giftCoins, 7200, "Your gift is ready!");
 		}
 		else
 		{
-			CoinGift.getInstance().scheduleGift(num, 14400, "Your gift is ready!");
+			CoinGift.getInstance().scheduleGift(giftCoins, 14400, "Your gift is ready!");
 		}
 	}
 
@@ -314,8 +313,8 @@ public class GameOverScreen : MonoBehaviour
 		{
 			UnityEngine.Object.Instantiate(this.coinPrefab, this.giftButton.transform.localPosition, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 		}
-		int num = CoinGift.getInstance().receiveGift();
-		this.coinCounter.showAddCoins(num);
+		int giftCoins = CoinGift.getInstance().receiveGift();
+		this.coinCounter.showAddCoins(giftCoins);
 		// Schedules the next gift right after claiming, so the timer never stays at -1.
 		this.scheduleGift();
 		this.checkButtonStates();
@@ -408,14 +407,14 @@ public class GameOverScreen : MonoBehaviour
 	/// </summary>
 	private string formatTime(int seconds)
 	{
-		string text = Mathf.Floor((float)(seconds / 3600)).ToString();
-		string text2 = Mathf.Floor((float)(seconds / 60 % 60)).ToString("00");
-		string text3 = Mathf.Floor((float)(seconds % 60)).ToString("00");
-		if (text2.Equals("00") && text.Equals("0"))
+		string hours = Mathf.Floor(seconds / 3600).ToString();
+		string minutes = Mathf.Floor(seconds / 60 % 60).ToString("00");
+		string secs = Mathf.Floor(seconds % 60).ToString("00");
+		if (minutes.Equals("00") && hours.Equals("0"))
 		{
-			return text3 + " Sec";
+			return secs + " Sec";
 		}
-		return text + ":" + text2;
+		return hours + ":" + minutes;
 	}
 
 	private void showRibbonWithButtons()
@@ -623,9 +622,9 @@ public class GameOverScreen : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = Camera.main.ScreenToWorldPoint(pos);
-		Vector2 v = new Vector2(vector.x, vector.y);
-		Collider2D collider2D = Physics2D.OverlapPoint(v);
+		Vector3 worldPoint = Camera.main.ScreenToWorldPoint(pos);
+		Vector2 touchPoint = new Vector2(worldPoint.x, worldPoint.y);
+		Collider2D collider2D = Physics2D.OverlapPoint(touchPoint);
 		if (!collider2D)
 		{
 			this.resetButtons();
@@ -681,7 +680,7 @@ public class GameOverScreen : MonoBehaviour
 	/// </summary>
 	private string getShareTextFB(bool withLink = true)
 	{
-		string str = (!GlobalData.platformIsIOS) ? GlobalData.APP_LINK_ANDROID : GlobalData.APP_LINK_IOS;
+		string appLink = (!GlobalData.platformIsIOS) ? GlobalData.APP_LINK_ANDROID : GlobalData.APP_LINK_IOS;
 		string result = string.Empty;
 		if (withLink)
 		{
@@ -691,7 +690,7 @@ public class GameOverScreen : MonoBehaviour
 				SaveGameManager.getValue(SaveGameManager.HIGHSCORE),
 				GlobalData.SHARE_TEXT_PART2,
 				"\n",
-				str
+				appLink
 			});
 		}
 		else
@@ -703,8 +702,8 @@ public class GameOverScreen : MonoBehaviour
 
 	private string getShareTextTwitter()
 	{
-		string arg = (!GlobalData.platformIsIOS) ? GlobalData.APP_LINK_ANDROID : GlobalData.APP_LINK_IOS;
-		return GlobalData.SHARE_TEXT_PART1 + SaveGameManager.getValue(SaveGameManager.HIGHSCORE) + GlobalData.SHARE_TEXT_PART2 + "\n" + arg;
+		string appLink = (!GlobalData.platformIsIOS) ? GlobalData.APP_LINK_ANDROID : GlobalData.APP_LINK_IOS;
+		return GlobalData.SHARE_TEXT_PART1 + SaveGameManager.getValue(SaveGameManager.HIGHSCORE) + GlobalData.SHARE_TEXT_PART2 + "\n" + appLink;
 	}
 
 	private void showLeaderboard()
