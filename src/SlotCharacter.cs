@@ -6,8 +6,4 @@ using UnityEngine;
 public class SlotCharacter : MonoBehaviour
 {
     public int id;
-
-    public SlotCharacter()
-    {
-    }
 }

@@ -58,40 +58,39 @@ public class SlotCharacterHolder : MonoBehaviour
     private void Awake()
     {
         // Slot 0 is null so list index equals character id; prefabs start at character 2.
-        List<GameObject> list = new List<GameObject>();
-        list.Add(null);
-        list.Add(this.character2Prefab);
-        list.Add(this.character3Prefab);
-        list.Add(this.character4Prefab);
-        list.Add(this.character5Prefab);
-        list.Add(this.character6Prefab);
-        list.Add(this.character7Prefab);
-        list.Add(this.character8Prefab);
-        list.Add(this.character9Prefab);
-        list.Add(this.character10Prefab);
-        list.Add(this.character11Prefab);
-        list.Add(this.character12Prefab);
-        list.Add(this.character13Prefab);
-        list.Add(this.character14Prefab);
-        list.Add(this.character15Prefab);
-        list.Add(this.character16Prefab);
-        list.Add(this.character17Prefab);
-        list.Add(this.character18Prefab);
-        list.Add(this.character19Prefab);
-        list.Add(this.character20Prefab);
-        list.Add(this.character21Prefab);
-        list.Add(this.character22Prefab);
-        list.Add(this.character23Prefab);
-        list.Add(this.character24Prefab);
-        list.Add(this.character25Prefab);
-        list.Add(this.character26Prefab);
-        list.Add(this.character27Prefab);
-        list.Add(this.character28Prefab);
-        list.Add(this.character29Prefab);
-        list.Add(this.character30Prefab);
-        list.Add(this.character31Prefab);
-        list.Add(this.character32Prefab);
-        this.characterPrefabs = list;
+        this.characterPrefabs = new List<GameObject>();
+        this.characterPrefabs.Add(null);
+        this.characterPrefabs.Add(this.character2Prefab);
+        this.characterPrefabs.Add(this.character3Prefab);
+        this.characterPrefabs.Add(this.character4Prefab);
+        this.characterPrefabs.Add(this.character5Prefab);
+        this.characterPrefabs.Add(this.character6Prefab);
+        this.characterPrefabs.Add(this.character7Prefab);
+        this.characterPrefabs.Add(this.character8Prefab);
+        this.characterPrefabs.Add(this.character9Prefab);
+        this.characterPrefabs.Add(this.character10Prefab);
+        this.characterPrefabs.Add(this.character11Prefab);
+        this.characterPrefabs.Add(this.character12Prefab);
+        this.characterPrefabs.Add(this.character13Prefab);
+        this.characterPrefabs.Add(this.character14Prefab);
+        this.characterPrefabs.Add(this.character15Prefab);
+        this.characterPrefabs.Add(this.character16Prefab);
+        this.characterPrefabs.Add(this.character17Prefab);
+        this.characterPrefabs.Add(this.character18Prefab);
+        this.characterPrefabs.Add(this.character19Prefab);
+        this.characterPrefabs.Add(this.character20Prefab);
+        this.characterPrefabs.Add(this.character21Prefab);
+        this.characterPrefabs.Add(this.character22Prefab);
+        this.characterPrefabs.Add(this.character23Prefab);
+        this.characterPrefabs.Add(this.character24Prefab);
+        this.characterPrefabs.Add(this.character25Prefab);
+        this.characterPrefabs.Add(this.character26Prefab);
+        this.characterPrefabs.Add(this.character27Prefab);
+        this.characterPrefabs.Add(this.character28Prefab);
+        this.characterPrefabs.Add(this.character29Prefab);
+        this.characterPrefabs.Add(this.character30Prefab);
+        this.characterPrefabs.Add(this.character31Prefab);
+        this.characterPrefabs.Add(this.character32Prefab);
         this.spinActive = false;
         this.charactersToShow = new List<GameObject>();
         // Shows one random character before the first spin.
@@ -107,11 +106,11 @@ public class SlotCharacterHolder : MonoBehaviour
             return null;
         }
         // Each character gets a clip component so updateClipping can mask it at the reel edges.
-        GameObject obj2 = UnityEngine.Object.Instantiate(this.characterPrefabs[id]) as GameObject;
-        obj2.transform.parent = base.gameObject.transform;
-        obj2.AddComponent(typeof(EasySprite_Clip));
-        obj2.SetActive(false);
-        return obj2;
+        GameObject character = UnityEngine.Object.Instantiate(this.characterPrefabs[id]) as GameObject;
+        character.transform.parent = base.gameObject.transform;
+        character.AddComponent(typeof(EasySprite_Clip));
+        character.SetActive(false);
+        return character;
     }
 
     public int getCharacterCount()
@@ -124,13 +123,12 @@ public class SlotCharacterHolder : MonoBehaviour
         // Snaps to the nearest multiple of the 4-unit offset, e.g. 6.5 gives 8 and 5.0 gives 4;
         // for negative positions the remainder is negative, so they are always moved toward the
         // next higher multiple.
-        float num = pos % this.characterOffset;
-        if (num > (this.characterOffset / 2f))
+        float remainder = pos % this.characterOffset;
+        if (remainder > (this.characterOffset / 2f))
         {
-
-            return ((pos + this.characterOffset) - num);
+            return ((pos + this.characterOffset) - remainder);
         }
-        return (pos - num);
+        return (pos - remainder);
     }
 
     private void addCharToReel(GameObject character)
@@ -155,13 +153,13 @@ public class SlotCharacterHolder : MonoBehaviour
 
     private GameObject getRandomCharacter()
     {
-        GameObject obj2 = null;
+        GameObject character = null;
         // Retries until a non-null slot is drawn; Range with ints excludes the upper bound.
-        while (obj2 == null)
+        while (character == null)
         {
-            obj2 = this.createNewCharacter(UnityEngine.Random.Range(0, this.characterPrefabs.Count));
+            character = this.createNewCharacter(UnityEngine.Random.Range(0, this.characterPrefabs.Count));
         }
-        return obj2;
+        return character;
     }
 
     private IEnumerator stopReelsDelay()
@@ -177,10 +175,10 @@ public class SlotCharacterHolder : MonoBehaviour
     {
         while (this.charactersToShow.Count > 1)
         {
-            GameObject obj2 = this.charactersToShow[0];
+            GameObject character = this.charactersToShow[0];
             this.charactersToShow.RemoveAt(0);
-            iTween.Stop(obj2);
-            UnityEngine.Object.Destroy(obj2);
+            iTween.Stop(character);
+            UnityEngine.Object.Destroy(character);
         }
     }
 
@@ -199,14 +197,14 @@ public class SlotCharacterHolder : MonoBehaviour
         // The won character is added last so it is the one that ends up at the reel center.
         this.addCharToReel(this.targetChar);
         this.updateClipping();
-        float num2 = this.directionRight ? -1f : 1f;
-        foreach (GameObject obj2 in this.charactersToShow)
+        float direction = this.directionRight ? -1f : 1f;
+        foreach (GameObject character in this.charactersToShow)
         {
             // Moves every character by (count - 1) offsets, bringing the last one to x = 0.
-            float num3 = obj2.transform.localPosition.x + ((this.charactersToShow.Count - 1) * this.characterOffset) * num2;
+            float targetX = character.transform.localPosition.x + ((this.charactersToShow.Count - 1) * this.characterOffset) * direction;
             // Duration grows with the number of characters at 0.3 s each; onComplete fires once
             // per tweened character.
-            iTween.MoveTo(obj2, iTween.Hash(new object[] { "x", num3, "easetype", "linear", "time", ((float) this.charactersToShow.Count) * 0.3f, "delay", 0.5f, "onUpdate", "updateClipping", "onUpdateTarget", base.gameObject, "onComplete", "stopReelsWithDelay", "onCompleteTarget", base.gameObject }));
+            iTween.MoveTo(character, iTween.Hash(new object[] { "x", targetX, "easetype", "linear", "time", this.charactersToShow.Count * 0.3f, "delay", 0.5f, "onUpdate", "updateClipping", "onUpdateTarget", base.gameObject, "onComplete", "stopReelsWithDelay", "onCompleteTarget", base.gameObject }));
         }
     }
 
@@ -246,12 +244,12 @@ public class SlotCharacterHolder : MonoBehaviour
 
     private void updateClipping()
     {
-        foreach (GameObject obj2 in this.charactersToShow)
+        foreach (GameObject character in this.charactersToShow)
         {
             // A character is clipped progressively once more than 3 units from center, with the
             // clip capped at 1.
-            obj2.GetComponent<EasySprite_Clip>()._ClipRight = Mathf.Min(-3f + obj2.transform.localPosition.x, 1f);
-            obj2.GetComponent<EasySprite_Clip>()._ClipLeft = Mathf.Min(-3f + obj2.transform.localPosition.x * -1f, 1f);
+            character.GetComponent<EasySprite_Clip>()._ClipRight = Mathf.Min(-3f + character.transform.localPosition.x, 1f);
+            character.GetComponent<EasySprite_Clip>()._ClipLeft = Mathf.Min(-3f + character.transform.localPosition.x * -1f, 1f);
         }
     }
 }

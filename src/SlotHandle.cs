@@ -24,8 +24,8 @@ public class SlotHandle : MonoBehaviour
         {
             camera = base.camera.GetComponent<Camera>();
         }
-        Vector3 vector = camera.ScreenToWorldPoint(pos);
-        this.touchPos = new Vector2(vector.x, vector.y);
+        Vector3 worldPoint = camera.ScreenToWorldPoint(pos);
+        this.touchPos = new Vector2(worldPoint.x, worldPoint.y);
         Collider2D collider = Physics2D.OverlapPoint(this.touchPos);
         if (collider)
         {
@@ -122,28 +122,28 @@ public class SlotHandle : MonoBehaviour
         if (this.isTouching && !this.slotMachine.isSlotSpinning())
         {
             this.slotMachine.hideArrows();
-            Vector2 zero = new Vector2();
+            Vector2 screenPos = new Vector2();
             if ((Application.platform == RuntimePlatform.IPhonePlayer) || (Application.platform == RuntimePlatform.Android))
             {
                 // Touch 0 is read only while isTouching is set, which happens only on touch
                 // platforms through checkTouch.
-                zero = Input.GetTouch(0).position;
+                screenPos = Input.GetTouch(0).position;
             }
             else if (Application.platform == RuntimePlatform.OSXEditor)
             {
-                zero = Input.mousePosition;
+                screenPos = Input.mousePosition;
             }
-            Camera main = Camera.main;
+            Camera camera = Camera.main;
             if (base.camera != null)
             {
-                main = base.camera.GetComponent<Camera>();
+                camera = base.camera.GetComponent<Camera>();
             }
-            Vector3 vector2 = main.ScreenToWorldPoint(zero);
-            float num = vector2.y + 10f;
-            float num2 = this.handleStartPosY - num;
-            num2 = Mathf.Max(0f, num2);
+            Vector3 worldPoint = camera.ScreenToWorldPoint(screenPos);
+            float touchPosY = worldPoint.y + 10f;
+            float pullDistance = this.handleStartPosY - touchPosY;
+            pullDistance = Mathf.Max(0f, pullDistance);
             // Converts the pull into 0..1 over 1.6 world units, e.g. 0.8 units down gives 0.5.
-            this.touchPosPerc = num2 / 1.6f;
+            this.touchPosPerc = pullDistance / 1.6f;
             this.touchPosPerc = Mathf.Min(this.touchPosPerc, 1f);
             this.handleAnimation.Play();
             // Scrubs the animation by hand; 0.25 is taken as the full pull time, and speed 0 holds

@@ -194,11 +194,10 @@ public class SlotMachine : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The return value of isCharacterLocked is negated here, so a win only happens when the
-	/// prize's save flag is not yet 1.
+	/// A win only happens when the prize's save flag is not yet 1.
 	/// </summary>
 	private void unlockCharacter(){
-		if(!isCharacterLocked(SlotCharacterHolder.wonCharacterId)){
+		if(!isCharacterUnlocked(SlotCharacterHolder.wonCharacterId)){
 			backButton.disable();
 			// The back button comes back after 3.5 s, once the 0.5 s fade-in plus the 3.0 s hold
 			// is done.
@@ -242,23 +241,23 @@ public class SlotMachine : MonoBehaviour {
 	/// Returns true when the save flag for the character is 1, using the same 3/4 swap as
 	/// unlockCharacter.
 	/// </summary>
-	private bool isCharacterLocked(int charID){
-		bool isLocked = false;
+	private bool isCharacterUnlocked(int charID){
+		bool isUnlocked = false;
 		if(charID == 3){
 			if(SaveGameManager.getValue("character4")==1){
-				isLocked = true;
+				isUnlocked = true;
 			}
 		}else if(charID == 4){
 			if(SaveGameManager.getValue("character3")==1){
-				isLocked = true;
+				isUnlocked = true;
 			}
 		}else{
 			if(SaveGameManager.getValue("character"+charID)==1){
-				isLocked = true;
+				isUnlocked = true;
 			}
 		}
 		
-		return isLocked;
+		return isUnlocked;
 	}
 
 	private IEnumerator unlockAnimationFinished(float delay){
